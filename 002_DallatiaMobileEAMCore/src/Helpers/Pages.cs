@@ -1,0 +1,9 @@
+namespace Dallatia.Mobile.EAM.Core.Helpers
+{
+    class Pages
+    {
+        public Pages()
+        {
+        }
+    }
+}
