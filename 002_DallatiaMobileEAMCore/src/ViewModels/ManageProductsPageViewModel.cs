@@ -13,7 +13,6 @@ using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using Essentials.Interfaces;
 using Dallatia.Mobile.EAM.Core.Helpers;
 using System.Runtime.CompilerServices;
 

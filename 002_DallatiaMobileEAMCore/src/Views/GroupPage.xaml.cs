@@ -1,6 +1,5 @@
 using Syncfusion.XForms.Buttons;
 using System;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Dallatia.Mobile.EAM.Core.Resources;
