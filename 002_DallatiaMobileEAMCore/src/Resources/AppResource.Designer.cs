@@ -2445,5 +2445,29 @@ namespace Dallatia.Mobile.EAM.Core.Resources {
                 return ResourceManager.GetString("PasswordLast6Text", resourceCulture);
             }
         }
+        
+        internal static string ProductIcon {
+            get {
+                return ResourceManager.GetString("ProductIcon", resourceCulture);
+            }
+        }
+        
+        internal static string Not_Validated {
+            get {
+                return ResourceManager.GetString("Not_Validated", resourceCulture);
+            }
+        }
+        
+        internal static string ValidatedIcon {
+            get {
+                return ResourceManager.GetString("ValidatedIcon", resourceCulture);
+            }
+        }
+        
+        internal static string AddedProductImage {
+            get {
+                return ResourceManager.GetString("AddedProductImage", resourceCulture);
+            }
+        }
     }
 }
