@@ -202,7 +202,9 @@ namespace Prism.Navigation
             {
                 throw new KeyNotFoundException($"No page is registered for navigation under '{name}'");
             }
-            var page = (Page)container.Resolve(type);
+            // Unity takes the longest constructor; a NavigationPage is made empty, as Prism does,
+            // not around a blank root page.
+            var page = type == typeof(NavigationPage) ? new NavigationPage() : (Page)container.Resolve(type);
             if (ViewModelLocator.GetAutowireViewModel(page) == null)
             {
                 ViewModelLocator.SetAutowireViewModel(page, true);
