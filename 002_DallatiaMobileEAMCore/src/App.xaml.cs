@@ -13,6 +13,7 @@ using System.IO;
 using System;
 using Dallatia.Mobile.EAM.Core.Resources;
 using Dallatia.Mobile.EAM.Core.Views;
+using Dallatia.Mobile.EAM.Core.ViewModels;
 using System.Collections.ObjectModel;
 using Xamarin.Essentials;
 
@@ -63,6 +64,20 @@ namespace Dallatia.Mobile.EAM.Core
             InitializeComponent();
 
             NavigationService.NavigateAsync("NavigationPage/NewLoginPage");
+        }
+
+        /// <summary>
+        /// The pages Prism navigates to by name. A view model is named only where the naming
+        /// convention (Views.XPage -> ViewModels.XPageViewModel) finds none.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<NavigationPage>();
+            containerRegistry.RegisterForNavigation<NewLoginPage, LoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<MyProfilePage>();
+            containerRegistry.RegisterForNavigation<ProductPage>();
+            containerRegistry.RegisterForNavigation<ProductUsersPage>();
+            containerRegistry.RegisterForNavigation<AddProductUsersPage>();
         }
 
         protected override void OnStart()

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 
 namespace Dallatia.Mobile.EAM.Core.Helpers
 {
-    public class Enums
+    public class EnumCollection
     {
-        public Enums()
+        public EnumCollection()
         {
         }
     }

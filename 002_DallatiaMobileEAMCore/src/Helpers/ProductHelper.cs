@@ -31,7 +31,7 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
             {
                 searchTerm = searchTerm.ToUpper();
                 var location = await CommonHelperUtility.GetLocation();
-                var placemark = await GetPlacemark(location);
+                var placemark = await CommonHelperUtility.GetPlacemark(location);
 
                 if (searchTerm.Length == 16 || searchTerm.Length == 17)
                 {
@@ -125,19 +125,6 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
             catch (Exception ex)
             {
                 Console.WriteLine(" Search  :  " + ex.Message);
-                return null;
-            }
-        }
-
-        private async Task<Placemark> GetPlacemark(Location loc)
-        {
-            try
-            {
-                var placemarks = await Geocoding.GetPlacemarksAsync(loc.Latitude, loc.Longitude);
-                return placemarks?.FirstOrDefault();
-            }
-            catch (Exception ex)
-            {
                 return null;
             }
         }
@@ -241,7 +228,7 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
                     {
                         App.AppLocation = await CommonHelperUtility.GetLocation();
                     }
-                    App.AppPlaceMark = await GetPlacemark(App.AppLocation);
+                    App.AppPlaceMark = await CommonHelperUtility.GetPlacemark(App.AppLocation);
                 }
 
                 if (!Product.IsRegional)

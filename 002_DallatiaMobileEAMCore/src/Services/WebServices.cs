@@ -381,7 +381,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
         }
         /// <summary>
         /// When online, posts one library item change. When offline, queues the product for later
-        /// sync and still returns an errorMessage telling the user so.
+        /// sync and still returns an errormessage telling the user so.
         /// </summary>
         public async Task<Dictionary<string, object>> UpdateEpasLibraryData(ProductModel product)
         {
@@ -444,21 +444,21 @@ namespace Dallatia.Mobile.EAM.Core.Services
                     }
                     else
                     {
-                        dict.Add("errorMessage", response.StatusCode.ToString());
+                        dict.Add("errormessage", response.StatusCode.ToString());
                     }
 
                     return dict;
                 }
                 catch (Exception ex)
                 {
-                    dict.Add("errorMessage", ex.Message);
+                    dict.Add("errormessage", ex.Message);
 
                     return dict;
                 }
             }
             else
             {
-                dict.Add("errorMessage", "No internet connection. Data will be updated automatically when connected to internet.");
+                dict.Add("errormessage", "No internet connection. Data will be updated automatically when connected to internet.");
 
                 // Queued with WebService "product" and the user action, so the sync step can
                 // replay the same kind of update later.
@@ -1189,7 +1189,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
         {
             if (IsOffline())
             {
-                return ErrorOffline;
+                return new Dictionary<string, object>() { { "errorcode", "ERRCD10" } };
             }
 
             Dictionary<string, object> dict = new Dictionary<string, object>();
@@ -1212,12 +1212,12 @@ namespace Dallatia.Mobile.EAM.Core.Services
                 }
                 else
                 {
-                    dict.Add("errorMessage", response.StatusCode.ToString());
+                    dict.Add("errorcode", response.StatusCode.ToString());
                 }
             }
             catch (Exception ex)
             {
-                dict.Add("errorMessage", ex.Message);
+                dict.Add("errorcode", ex.Message);
             }
 
             return dict;
@@ -2226,16 +2226,17 @@ namespace Dallatia.Mobile.EAM.Core.Services
             }
 
             UriBuilder uriBuilder = new UriBuilder();
-            uriBuilder.Host = "wsgateway.example/gpas";
-            string version = string.Empty;
+            uriBuilder.Host = AppSettingManager.Settings["Host"];
+            uriBuilder.Port = int.Parse(AppSettingManager.Settings["Port"]);
+            string version = AppSettingManager.Settings["GatewayPath"];
             string appendString = "/v1";
             if (IsApp)
             {
                 appendString = appendString + "/app";
             }
-            uriBuilder.Scheme = "https";
-            // For endpoint "SerialInfo", the path is "/v1/app/SerialInfo" when IsApp is true and
-            // "/v1/SerialInfo" when it is false.
+            uriBuilder.Scheme = AppSettingManager.Settings["Scheme"];
+            // For endpoint "SerialInfo" and GatewayPath "gpas", the path is "gpas/v1/app/SerialInfo"
+            // when IsApp is true and "gpas/v1/SerialInfo" when it is false.
             uriBuilder.Path = string.Format("{0}{1}/{2}", version, appendString, endpoint);
             uriBuilder.Query = string.Format("apiKey={0}&apiSecret={1}", App.APIKey.APIKey, App.APIKey.APISecrete);
             return uriBuilder.Uri;
@@ -2248,11 +2249,12 @@ namespace Dallatia.Mobile.EAM.Core.Services
         public Uri BuildEnoviaUri(string endpoint)
         {
             UriBuilder uriBuilder = new UriBuilder();
-            uriBuilder.Host = "wsgateway.example";
+            uriBuilder.Host = AppSettingManager.Settings["Host"];
+            uriBuilder.Port = int.Parse(AppSettingManager.Settings["Port"]);
             string version = "v1";
             endpoint = endpoint.Replace("@", version);
             string[] EnoviaUrl = endpoint.Split('?');
-            uriBuilder.Scheme = "https";
+            uriBuilder.Scheme = AppSettingManager.Settings["Scheme"];
             uriBuilder.Path = string.Format("{0}", EnoviaUrl[0]);
             // With no '?' in the endpoint, Split returns one element and this line throws
             // IndexOutOfRangeException.

@@ -1,5 +1,4 @@
 using Dallatia.Mobile.EAM.Core.Interfaces;
-using Dallatia.Mobile.EAM.Core.Messages;
 using Dallatia.Mobile.EAM.Core.Models;
 using Dallatia.Mobile.EAM.Core.Resources;
 using Prism.Common;

@@ -1380,15 +1380,6 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             }
         }
 
-        public static bool ValidateEmail(string email)
-        {
-            Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
-            if (string.IsNullOrWhiteSpace(email))
-                return false;
-
-            return regex.IsMatch(email);
-        }
-
         public async void SortGroupMembers()
         {
             // Sorting needs at least two members. A new collection is assigned so that the binding

@@ -850,9 +850,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 }
                 else
                 {
-                    // With neither "searchResults" nor "errormessage" in the reply, this indexer
+                    // With neither "searchResults" nor "errorMessage" in the reply, this indexer
                     // throws, and the catch shows the generic error.
-                    CommonHelperUtility.ShowAlertAsync(new Alert() { Type = "Error", PrimaryText = dict["errormessage"].ToString() });
+                    CommonHelperUtility.ShowAlertAsync(new Alert() { Type = "Error", PrimaryText = dict["errorMessage"].ToString() });
                     return null;
                 }
             }

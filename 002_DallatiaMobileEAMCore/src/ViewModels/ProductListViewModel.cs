@@ -417,12 +417,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     return SearchResultParser.ParseSearchResult(ResponseDict);
                 }
 
-                // Without results the response must carry "errormessage"; if it does not, the
+                // Without results the response must carry "errorMessage"; if it does not, the
                 // lookup throws and the generic error alert is shown.
                 CommonHelperUtility.ShowAlertAsync(new Alert
                 {
                     Type = "Error",
-                    PrimaryText = ResponseDict["errormessage"].ToString(),
+                    PrimaryText = ResponseDict["errorMessage"].ToString(),
                 });
                 return null;
             }

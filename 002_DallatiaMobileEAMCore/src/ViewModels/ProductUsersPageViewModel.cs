@@ -1,4 +1,3 @@
-using Dallatia.Mobile.EAM.Core.Base;
 using Dallatia.Mobile.EAM.Core.Interfaces;
 using Dallatia.Mobile.EAM.Core.Models;
 using Dallatia.Mobile.EAM.Core.Resources;

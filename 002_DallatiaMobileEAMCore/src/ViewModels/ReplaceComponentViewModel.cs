@@ -290,7 +290,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
             };
 
-            HttpResponseMessage httpResponse = await WebService.SendReport(objReportIssue);
+            var httpResponse = await WebService.SendReport(objReportIssue);
         }
 
         #region "Scanner"

@@ -697,63 +697,14 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             // scanning.
             UpdateScannerStatusCommand.Execute(AppResource.ValidatingText + "...");
 
-            string serialNo = "";
-            string catNo = "";
-
             // The assembly flag is cleared per scan, so a previous scan's result cannot select the
             // assembly search.
             IsAssembly = string.Empty;
 
 
-            // The separators split the scanned text into pieces. For "s=ABC&c=123" the result is
-            // "", "ABC", "", "123", so index 1 holds the serial and the last piece holds the
-            // catalogue number. The catalogue or "a=" value must therefore come last in the code.
-            string[] strArray = qrString.Split(new string[] { "s=", "&", "c=", "a=", "i=" }, StringSplitOptions.None);
-
-            // Combined serial-and-catalogue forms are checked before the single-key forms, so a
-            // code holding both keys never falls into a single-key branch.
-            if (qrString.Contains("s=") && qrString.Contains("c="))
-            {
-                serialNo = strArray[1];
-                var concatString = strArray.LastOrDefault();
-                catNo = concatString;
-            }
-            else if (qrString.Contains("s=") && qrString.Contains("a="))
-            {
-                serialNo = strArray[1];
-                var concatString = strArray.LastOrDefault();
-                catNo = concatString;
-            }
-            else if (qrString.Contains("s="))
-            {
-                // A lone "s=" is read through the query string only when the whole text is a valid
-                // URL. Otherwise serialNo stays empty.
-                if (CommonHelperUtility.IsUrlValid(qrString))
-                {
-                    Uri myUri = new Uri(qrString);
-                    var query = HttpUtility.ParseQueryString(myUri.Query);
-                    serialNo = query.Get("s");
-                }
-            }
-            else if (qrString.Contains("c="))
-            {
-                var concatString = strArray.LastOrDefault();
-                catNo = concatString;
-            }
-            else if (qrString.Contains("a="))
-            {
-                var concatString = strArray.LastOrDefault();
-                catNo = concatString;
-            }
-            else if (qrString.Length < 16)
-            {
-                catNo = qrString;
-
-            }
-            else if (!(string.IsNullOrEmpty(qrString)) || qrString.Length != 16)
-            {
-                serialNo = qrString;
-            }
+            var scan = CommonHelperUtility.ParseScanResult(qrString);
+            string serialNo = scan.ContainsKey("SerialNum") ? scan["SerialNum"] : "";
+            string catNo = scan.ContainsKey("CatalogNum") ? scan["CatalogNum"] : "";
 
             // The location is cached by RequestPermission or the lookup paths. Without it the scan
             // is only saved to history and no service call is made.

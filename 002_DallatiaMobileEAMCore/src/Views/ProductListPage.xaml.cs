@@ -30,7 +30,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
             if (productListVM == null)
             {
                 vm = new ProductListViewModel(null);
-                vm.PlaceholderTxt = Resources.AppResource.SearchLibraryText;
+                vm.PlaceholderTxt = Core.Resources.AppResource.SearchLibraryText;
                 GetProducts();
                 // The subscription is never removed, so each library page built this way keeps
                 // reloading for as long as the app runs.
@@ -42,7 +42,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
             else
             {
                 vm = productListVM;
-                vm.PlaceholderTxt = Resources.AppResource.TypeNameSerialText;
+                vm.PlaceholderTxt = Core.Resources.AppResource.TypeNameSerialText;
             }
             BindingContext = vm;
             vm.CloseActionSheetCommand = new Command(CloseActionSheet);

@@ -362,7 +362,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
                             string serialNumber = result.Text;
                             // Leading zeros are dropped only from all-digit codes, e.g. "000123"
                             // becomes "123".
-                            if (IsDigitsOnly(serialNumber))
+                            if (CommonHelperUtility.IsDigitsOnly(serialNumber))
                             {
                                 serialNumber = serialNumber.TrimStart('0');
                             }
@@ -474,20 +474,6 @@ namespace Dallatia.Mobile.EAM.Core.Views
             {
                 Console.WriteLine(ex.Message);
             }
-        }
-
-        /// <summary>
-        /// Returns true for an empty string, since no character fails the check.
-        /// </summary>
-        bool IsDigitsOnly(string str)
-        {
-            foreach (char c in str)
-            {
-                if (c < '0' || c > '9')
-                    return false;
-            }
-
-            return true;
         }
 
         BoxView CreateBoxView()

@@ -5,7 +5,6 @@ using Dallatia.Mobile.EAM.Core.Models;
 using Dallatia.Mobile.EAM.Core.Services;
 using Dallatia.Mobile.EAM.Core.ViewModels;
 using Dallatia.Mobile.EAM.Core.Views.Base;
-using Dallatia.Mobile.EAM.Core.Views.Resources;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
 using Xamarin.Forms;

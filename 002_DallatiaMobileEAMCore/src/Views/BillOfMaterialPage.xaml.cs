@@ -1,0 +1,32 @@
+using System;
+using Dallatia.Mobile.EAM.Core.Models;
+using Dallatia.Mobile.EAM.Core.ViewModels;
+using Xamarin.Forms;
+
+namespace Dallatia.Mobile.EAM.Core.Views
+{
+    /// <summary>
+    /// The components of one product unit, grouped by catalogue number, with the add, replace and
+    /// remove actions. The view model is given the product, whose authentication its actions check.
+    /// </summary>
+    public partial class BillOfMaterialPage : ContentPage
+    {
+        BillOfMaterialViewModel vm;
+
+        public BillOfMaterialPage(ProductModel product)
+        {
+            InitializeComponent();
+            vm = new BillOfMaterialViewModel(product.SerialNumber, Navigation);
+            vm.BOMObject.Product = product;
+            BindingContext = vm;
+        }
+
+        /// <summary>
+        /// The view model finds the group from the tapped button's CommandParameter.
+        /// </summary>
+        void TogglePanelClicked(object sender, EventArgs e)
+        {
+            vm.HeaderTapped(sender);
+        }
+    }
+}
