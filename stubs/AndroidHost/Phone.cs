@@ -73,6 +73,8 @@ namespace AndroidHost
         public static Phone Start()
         {
             var (applicationType, launcherType) = FindApp();
+            // An installed app has its data folder before it first starts.
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolderOption.Create);
             var phone = new Phone();
             HttpWatch.Start();
             AndroidEnvironment.UnhandledExceptionRaiser += phone.OnCrash;

@@ -6,6 +6,7 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 using AView = Android.Views.View;
 using AViewGroup = Android.Views.ViewGroup;
 
+[assembly: ExportRenderer(typeof(Dallatia.Mobile.EAM.Core.Views.LandingTabbedPage), typeof(Dallatia.Mobile.EAM.Droid.CustomRenderers.CustomTabbedPageRenderer))]
 namespace Dallatia.Mobile.EAM.Droid.CustomRenderers
 {
     /// <summary>

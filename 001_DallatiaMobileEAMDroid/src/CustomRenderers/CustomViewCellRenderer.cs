@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using View = Android.Views.View;
 
+[assembly: ExportCell(typeof(CustomViewCell), typeof(Dallatia.Mobile.EAM.Droid.CustomRenderers.CustomViewCellRenderer))]
 namespace Dallatia.Mobile.EAM.Droid.CustomRenderers
 {
     /// <summary>

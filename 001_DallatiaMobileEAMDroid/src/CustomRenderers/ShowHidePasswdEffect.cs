@@ -7,6 +7,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using View = Android.Views.View;
 
+[assembly: ResolutionGroupName("Xamarin")]
+[assembly: ExportEffect(typeof(Dallatia.Mobile.EAM.Droid.CustomRenderers.ShowHidePasswdEffect), "ShowHidePasswdEffect")]
 namespace Dallatia.Mobile.EAM.Droid.CustomRenderers
 {
     /// <summary>

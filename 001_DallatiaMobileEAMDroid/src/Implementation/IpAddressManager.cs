@@ -1,6 +1,8 @@
 using System.Net;
 using Dallatia.Mobile.EAM.Core.Interfaces;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(Dallatia.Mobile.EAM.Droid.Implementation.IpAddressManager))]
 namespace Dallatia.Mobile.EAM.Droid.Implementation
 {
     /// <summary>
