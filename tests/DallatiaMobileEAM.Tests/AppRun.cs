@@ -30,8 +30,15 @@ namespace DallatiaMobileEAM.Tests
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataFolder);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
-            // The database is opened once a process; each run opens its own.
-            typeof(App).GetField("database", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // App's process-wide state (the user, the token, the database opened once a process) starts empty each run,
+            // as in a new process.
+            foreach (var field in typeof(App).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
             gateway = GatewayServer.Start();
             Phone = Phone.Start();
         }

@@ -19,5 +19,65 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Empty(run.Phone.Crashes);
             }
         }
+
+        // J1: an empty field and a wrong password are answered by the app's alerts, and the login page stays.
+        [Fact]
+        public void EmptyFieldOrWrongPasswordIsRefused()
+        {
+            using (var run = new AppRun())
+            {
+                run.Type("Email / Username", "una.one@example.test");
+                var screen = run.Tap("Sign in");
+                Assert.Contains("Please enter valid credentials", screen);
+                run.Do("answer Ok");
+
+                run.Type("Password", "Una#Pass2");
+                screen = run.Tap("Sign in");
+                Assert.Contains("-- alert: Error --", screen);
+                Assert.Contains("Incorrect username or password.", screen);
+                Assert.Contains("== Sign in ==", run.Do("answer Ok"));
+            }
+        }
+
+        // J2: a guest gets the four tabs, and the Projects tab asks to register.
+        [Fact]
+        public void GuestGetsTheTabsAndIsAskedToRegisterForProjects()
+        {
+            using (var run = new AppRun())
+            {
+                Assert.Contains("== Home ==", run.Tap("Continue as guest"));
+
+                var screen = run.Tap("My Projects");
+
+                Assert.Contains("Kindly register to use this functionality.", screen);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J3: with "Remember me" ticked (its default), the next start shows the name and password filled in.
+        [Fact]
+        public void RememberedCredentialsAreFilledInOnTheNextStart()
+        {
+            string folder;
+            using (var run = new AppRun())
+            {
+                folder = run.DataFolder;
+                SignIn(run, "una.one@example.test", "Una#Pass1");
+            }
+
+            using (var run = new AppRun(folder))
+            {
+                Assert.Contains("Email / Username: una.one@example.test", run.Screen);
+                Assert.Contains("Password: *********", run.Screen);
+                Assert.Contains("== Home ==", run.Tap("Sign in"));
+            }
+        }
+
+        static string SignIn(AppRun run, string user, string password)
+        {
+            run.Type("Email / Username", user);
+            run.Type("Password", password);
+            return run.Tap("Sign in");
+        }
     }
 }
