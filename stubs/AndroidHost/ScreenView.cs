@@ -282,6 +282,19 @@ namespace AndroidHost
                 case ListView list:
                     DrawList(list, depth);
                     return;
+                case TableView table:
+                    foreach (var cell in table.Root.SelectMany(section => section))
+                    {
+                        if (cell is ViewCell viewCell)
+                        {
+                            Walk(viewCell.View, depth, null, null);
+                        }
+                        else
+                        {
+                            Add(depth, "row", CellText(cell), () => Do(table.IsEnabled && cell.IsEnabled, () => ((ITableViewController)table).Model.RowSelected(cell)));
+                        }
+                    }
+                    return;
                 case ItemsView itemsView:
                     DrawItems(itemsView, depth);
                     return;
@@ -317,7 +330,19 @@ namespace AndroidHost
                 for (var g = 0; g < templated.Count; g++)
                 {
                     var group = templated.GetGroup(g);
-                    Note(depth, "-- " + CellText(group.HeaderContent) + " --");
+                    if (group.HeaderContent is ViewCell header)
+                    {
+                        // The header's texts on its line, its buttons (a group's title) below it.
+                        var line = new Line { Depth = depth };
+                        lines.Add(line);
+                        var texts = new List<string>();
+                        Walk(header.View, depth + 1, null, texts);
+                        line.Text = "-- " + string.Join(" | ", texts.Where(t => t.Length > 0)) + " --";
+                    }
+                    else
+                    {
+                        Note(depth, "-- " + CellText(group.HeaderContent) + " --");
+                    }
                     for (var i = 0; i < group.Count; i++)
                     {
                         DrawCell(list, group[i], depth, g, i);

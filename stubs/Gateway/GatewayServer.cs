@@ -681,7 +681,7 @@ namespace Gateway
             // E35 the results of a report, bought with group credits ("Token") or in the store ("IAP").
             Map(app, "POST", a + "GetEPASTestResult", r => TestData(r, r["epasSerialNumber"], r["reportid"], r["tokentype"], r["cost"], true));
 
-            // E36 (action D) the results of a bought report; E37 (action T) record a store purchase.
+            // E36 (action D) the results of a bought report, only the row names of another; E37 (action T) record a store purchase.
             Map(app, "POST", a + "GetEPASTestReportDataTrans", r =>
             {
                 if (!GatewayState.Same(r["action"], "T"))
@@ -792,6 +792,10 @@ namespace Gateway
                 return document == null ? J(new { errorMessage = "Document not found." }, 404)
                     : new { enoviaDocumentAttachment = new { fileName = document["viewableFileName"], fileAsBase64String = document["fileAsBase64String"] } };
             });
+
+            // A file a product's resource links to (the Documents of the search results).
+            Map(app, "GET", "/files/{name}", r => State.Files.TryGetValue(r.Route("name"), out var file)
+                ? Results.Bytes(Convert.FromBase64String(file), "application/pdf") : J(new { errorMessage = "File not found." }, 404));
         }
 
         static void Map(WebApplication app, string verb, string path, Func<Req, object> handler)
@@ -958,7 +962,8 @@ namespace Gateway
                 int price = int.TryParse(report.TokenCost, out var tokens) ? tokens : 0;
                 if (!buy)
                 {
-                    error = "This report has not been bought.";
+                    // Not bought: the rows tell that data exists, their values are withheld.
+                    return new { testResults = report.Rows.Select(row => row.ToDictionary(p => p.Key, p => p.Key == "InstructionName" ? p.Value : "")).ToList() };
                 }
                 else if (GatewayState.Same(tokenType, "Token") && (group == null || group.Tokens < price))
                 {

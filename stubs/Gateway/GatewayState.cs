@@ -78,6 +78,8 @@ namespace Gateway
         public Dictionary<string, List<Dictionary<string, string>>> Forms = new Dictionary<string, List<Dictionary<string, string>>>();
         public Dictionary<string, List<Dictionary<string, string>>> OptionLists = new Dictionary<string, List<Dictionary<string, string>>>();
         public List<Dictionary<string, string>> WhatsNew = new List<Dictionary<string, string>>();
+        // Files the search results' document links name (base64 by file name).
+        public Dictionary<string, string> Files = new Dictionary<string, string>();
 
         // Issued sign-ins (token -> EpicId) and what the gateway keeps rather than sends on.
         public Dictionary<string, string> Tokens = new Dictionary<string, string>(), RefreshTokens = new Dictionary<string, string>();

@@ -1,9 +1,10 @@
 // Stand-in for Xamarin.Essentials.Connectivity: network access from the machine's network interfaces,
 // or none when the device file says "offline" (DeviceFile.cs). The gateway stand-in sits on this
 // machine, so the loopback counts as a network. Android tells the app when access changes; here the
-// device looks once a second while someone listens, and raises ConnectivityChanged on the thread
-// (synchronization context) that subscribed first.
+// device looks once a second while someone listens, and raises ConnectivityChanged to each listener on the
+// thread (synchronization context) it subscribed on.
 using System;
+using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Threading;
 
@@ -28,10 +29,10 @@ namespace Xamarin.Essentials
     public static class Connectivity
     {
         static readonly object sync = new object();
-        static EventHandler<ConnectivityChangedEventArgs> changed;
+        static readonly List<KeyValuePair<EventHandler<ConnectivityChangedEventArgs>, SynchronizationContext>> listeners =
+            new List<KeyValuePair<EventHandler<ConnectivityChangedEventArgs>, SynchronizationContext>>();
         static Timer timer;
         static NetworkAccess last;
-        static SynchronizationContext context;
 
         public static NetworkAccess NetworkAccess
         {
@@ -59,21 +60,24 @@ namespace Xamarin.Essentials
             {
                 lock (sync)
                 {
-                    if (changed == null)
+                    if (listeners.Count == 0)
                     {
                         last = NetworkAccess;
-                        context = SynchronizationContext.Current;
                         timer = new Timer(_ => Look(), null, 1000, 1000);
                     }
-                    changed += value;
+                    listeners.Add(new KeyValuePair<EventHandler<ConnectivityChangedEventArgs>, SynchronizationContext>(value, SynchronizationContext.Current));
                 }
             }
             remove
             {
                 lock (sync)
                 {
-                    changed -= value;
-                    if (changed == null)
+                    var i = listeners.FindLastIndex(l => l.Key == value);
+                    if (i >= 0)
+                    {
+                        listeners.RemoveAt(i);
+                    }
+                    if (listeners.Count == 0)
                     {
                         timer?.Dispose();
                         timer = null;
@@ -85,24 +89,27 @@ namespace Xamarin.Essentials
         static void Look()
         {
             var now = NetworkAccess;
-            EventHandler<ConnectivityChangedEventArgs> handlers;
+            KeyValuePair<EventHandler<ConnectivityChangedEventArgs>, SynchronizationContext>[] handlers;
             lock (sync)
             {
-                if (now == last || changed == null)
+                if (now == last || listeners.Count == 0)
                 {
                     return;
                 }
                 last = now;
-                handlers = changed;
+                handlers = listeners.ToArray();
             }
             var args = new ConnectivityChangedEventArgs(now);
-            if (context != null)
+            foreach (var handler in handlers)
             {
-                context.Post(_ => handlers(null, args), null);
-            }
-            else
-            {
-                handlers(null, args);
+                if (handler.Value != null)
+                {
+                    handler.Value.Post(_ => handler.Key(null, args), null);
+                }
+                else
+                {
+                    handler.Key(null, args);
+                }
             }
         }
     }
