@@ -205,6 +205,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 {
                     if (BOMObject.Product.localAuthStatus)
                     {
+                        App.CurrentOperation = string.Empty;
                         MyLibProdListPage myLibProdLstPage = new MyLibProdListPage(true, BOMObject);
                         BoMAction = string.Empty;
                         await Navigation.PushAsync(myLibProdLstPage);
@@ -236,7 +237,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     if (BOMObject.Product.localAuthStatus)
                     {
                         // Replace and Remove open the same page. CurrentOperation is what tells
-                        // the page to replace, and this branch is the only one that sets it.
+                        // the page to replace; this branch sets it, Add and Remove clear it.
                         App.CurrentOperation = "ReplaceComponent";
                         RemoveComponentPage myLibProdLstPage = new RemoveComponentPage(BOMObject);
                         BoMAction = string.Empty;
@@ -269,6 +270,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 {
                     if (BOMObject.Product.localAuthStatus)
                     {
+                        App.CurrentOperation = string.Empty;
                         RemoveComponentPage myLibProdLstPage = new RemoveComponentPage(BOMObject);
                         BoMAction = string.Empty;
                         await Navigation.PushAsync(myLibProdLstPage);

@@ -128,8 +128,11 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                             }
                         }
                         ProjectModelCollection.Add(project);
-                        // Each project is saved right after it is shown, so a failure part way
-                        // leaves the database holding only the rows before it.
+                    }
+                    // Saved once the list is filled, so that a second load running at the same time
+                    // (the list reloads on appearing and on "ProjectUpdated") cannot interleave its
+                    // rows with these.
+                    foreach (var project in ProjectModelCollection.ToList()) {
                         await App.Database.SaveProject(project); //Save project to DB
                     }
                 }

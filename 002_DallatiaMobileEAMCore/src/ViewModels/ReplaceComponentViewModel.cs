@@ -262,11 +262,15 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     await PopupDialogService.ShowAlertAsync(objAlert);
                     if (Navigation != null)
                     {
-                        // With more than three pages, the page three from the top is removed
-                        // before popping, so the pop lands one level further back. With stack [A,
-                        // B, C, D], C is removed, and the pop from D returns to B.
+                        // With more than three pages, the two pages under this one (the component
+                        // list and the library picker) are removed before popping, so the pop lands
+                        // on the bill of materials. With stack [A, B, C, D], B and C are removed,
+                        // and the pop from D returns to A.
                         if (Navigation.NavigationStack.Count > 3)
+                        {
                             Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 3]);
+                            Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
+                        }
                         await Navigation.PopAsync();
                        
                     }

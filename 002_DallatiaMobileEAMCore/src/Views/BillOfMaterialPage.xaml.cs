@@ -12,6 +12,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
     public partial class BillOfMaterialPage : ContentPage
     {
         BillOfMaterialViewModel vm;
+        bool loaded;
 
         public BillOfMaterialPage(ProductModel product)
         {
@@ -19,6 +20,20 @@ namespace Dallatia.Mobile.EAM.Core.Views
             vm = new BillOfMaterialViewModel(product.SerialNumber, Navigation);
             vm.BOMObject.Product = product;
             BindingContext = vm;
+        }
+
+        /// <summary>
+        /// The constructor loads the list; coming back from adding, replacing or removing a
+        /// component loads it again, so the change shows.
+        /// </summary>
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            if (loaded)
+            {
+                await vm.UpdateEpasProductsList();
+            }
+            loaded = true;
         }
 
         /// <summary>
