@@ -18,11 +18,11 @@ namespace DallatiaMobileEAM.Tests
                 run.Tap("Forgot your password?");
                 Assert.Contains("button   Missing information", TapLast(run, "Submit"));
 
-                run.Type("Email:", "una.one@example.test");
+                run.Type("Email:", "una.one@example.com");
                 var screen = TapLast(run, "Submit");
 
                 Assert.Contains("An email has been sent to your account email address", screen);
-                Assert.Contains(AppRun.Gateway.Mails, m => (string)m["emailtoid"] == "una.one@example.test");
+                Assert.Contains(AppRun.Gateway.Mails, m => (string)m["emailtoid"] == "una.one@example.com");
             }
         }
 
@@ -32,7 +32,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run, "una.one@example.test", "Una#Pass1");
+                SignIn(run, "una.one@example.com", "Una#Pass1");
                 run.Tap("My Profile");
                 run.Tap("Change password");
                 run.Type("current password", "Una#Pass1");
@@ -42,9 +42,9 @@ namespace DallatiaMobileEAM.Tests
                 run.Do("answer OK");
                 Assert.Contains("== Sign in ==", run.Tap("Sign out"));
 
-                Assert.Contains("Incorrect username or password.", SignIn(run, "una.one@example.test", "Una#Pass1"));
+                Assert.Contains("Incorrect username or password.", SignIn(run, "una.one@example.com", "Una#Pass1"));
                 run.Do("answer Ok");
-                Assert.Contains("== Home ==", SignIn(run, "una.one@example.test", "New@Pass22"));
+                Assert.Contains("== Home ==", SignIn(run, "una.one@example.com", "New@Pass22"));
             }
         }
 
@@ -55,15 +55,15 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                Assert.Contains("We have sent you an email.", Register(run, "cal.three@example.test"));
+                Assert.Contains("We have sent you an email.", Register(run, "cal.three@example.com"));
                 run.Do("answer Ok");
-                var mail = AppRun.Gateway.Mails.Last(m => (string)m["emailtoid"] == "cal.three@example.test");
+                var mail = AppRun.Gateway.Mails.Last(m => (string)m["emailtoid"] == "cal.three@example.com");
                 var password = Regex.Match((string)mail["emailbody"], @"password is (\S+)").Groups[1].Value;
 
-                Assert.Contains("This user is already registered.", Register(run, "cal.three@example.test"));
+                Assert.Contains("This user is already registered.", Register(run, "cal.three@example.com"));
                 run.Do("answer Ok");
 
-                Assert.Contains("== Home ==", SignIn(run, "cal.three@example.test", password));
+                Assert.Contains("== Home ==", SignIn(run, "cal.three@example.com", password));
                 Assert.Empty(run.Phone.Crashes);
             }
         }

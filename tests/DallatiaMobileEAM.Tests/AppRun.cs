@@ -6,6 +6,7 @@ using AndroidHost;
 using Dallatia.Mobile.EAM.Core;
 using Gateway;
 using Microsoft.AspNetCore.Builder;
+using Xamarin.Forms;
 using Xunit;
 using Xunit.Sdk;
 
@@ -39,6 +40,9 @@ namespace DallatiaMobileEAM.Tests
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
                 }
             }
+            // So do the message subscriptions pages and view models of an earlier run made.
+            var clear = typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            clear.Invoke(clear.IsStatic ? null : MessagingCenter.Instance, null);
             gateway = GatewayServer.Start();
             Phone = Phone.Start();
         }

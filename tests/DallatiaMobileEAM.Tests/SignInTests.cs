@@ -10,7 +10,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                run.Type("Email / Username", "una.one@example.test");
+                run.Type("Email / Username", "una.one@example.com");
                 run.Type("Password", "Una#Pass1");
                 var screen = run.Tap("Sign in");
 
@@ -26,7 +26,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                run.Type("Email / Username", "una.one@example.test");
+                run.Type("Email / Username", "una.one@example.com");
                 var screen = run.Tap("Sign in");
                 Assert.Contains("Please enter valid credentials", screen);
                 run.Do("answer Ok");
@@ -62,12 +62,12 @@ namespace DallatiaMobileEAM.Tests
             using (var run = new AppRun())
             {
                 folder = run.DataFolder;
-                SignIn(run, "una.one@example.test", "Una#Pass1");
+                SignIn(run, "una.one@example.com", "Una#Pass1");
             }
 
             using (var run = new AppRun(folder))
             {
-                Assert.Contains("Email / Username: una.one@example.test", run.Screen);
+                Assert.Contains("Email / Username: una.one@example.com", run.Screen);
                 Assert.Contains("Password: *********", run.Screen);
                 Assert.Contains("== Home ==", run.Tap("Sign in"));
             }

@@ -1,0 +1,105 @@
+using System.IO;
+using Xunit;
+
+namespace DallatiaMobileEAM.Tests
+{
+    public class BillOfMaterialTests
+    {
+        // J10: the seeded parent shows its two children; a library product added as a component is held by the
+        // gateway's hierarchy and shown when the bill of materials comes back.
+        [Fact]
+        public void AddedComponentJoinsTheHierarchy()
+        {
+            using (var run = new AppRun())
+            {
+                var screen = OpenBillOfMaterial(run);
+                Assert.Contains("ABC2000000000021", screen);
+                Assert.Contains("ABC2000000000022", screen);
+
+                StartAction(run, "Add component");
+                PickFromLibrary(run);
+                Assert.Contains("The component has been added to the bill of material.", run.Tap("Continue"));
+                screen = run.Tap("button   OK");
+
+                Assert.Equal("ABC2000000000002", AppRun.Gateway.Serial("ABC1000000000001").Parent);
+                Assert.Contains("== Bill of material ==", screen);
+                Assert.Contains("ABC1000000000001", screen);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J11: a child replaced by a library product: the bill of materials shows the new one instead; a remove
+        // started afterwards is a remove again, not another replace.
+        [Fact]
+        public void ReplacedComponentShowsInTheBillOfMaterial()
+        {
+            using (var run = new AppRun())
+            {
+                OpenBillOfMaterial(run);
+                StartAction(run, "Replace component");
+                run.Tap("ABC2000000000021");
+                PickFromLibrary(run);
+                run.Tap("Continue");
+                Assert.Contains("The bill of material has been updated.", run.Tap("Confirm"));
+                var screen = run.Tap("button   OK");
+
+                Assert.Contains("== Bill of material ==", screen);
+                Assert.Contains("ABC1000000000001", screen);
+                Assert.DoesNotContain("ABC2000000000021", screen);
+                run.Tap("⋮");
+                run.Tap("Remove component");
+                Assert.Contains("Are you sure you want to remove this component?", run.Tap("ABC2000000000022"));
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J12: a child removed: the gateway clears its parent and the bill of materials no longer lists it.
+        [Fact]
+        public void RemovedComponentLeavesTheBillOfMaterial()
+        {
+            using (var run = new AppRun())
+            {
+                OpenBillOfMaterial(run);
+                StartAction(run, "Remove component");
+                run.Tap("ABC2000000000021");
+                Assert.Contains("The bill of material has been updated.", run.Tap("Confirm"));
+                var screen = run.Tap("button   OK");
+
+                Assert.Null(AppRun.Gateway.Serial("ABC2000000000021").Parent);
+                Assert.Contains("== Bill of material ==", screen);
+                Assert.DoesNotContain("ABC2000000000021", screen);
+                Assert.Contains("ABC2000000000022", screen);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // Signed in with a known position, the seeded assembly looked up on Home, its component hierarchy opened.
+        static string OpenBillOfMaterial(AppRun run)
+        {
+            File.WriteAllText(Path.Combine(run.DataFolder, "device.txt"), "location 45.4642 9.1900\nplace IT|Milano|Milan\n");
+            run.Type("Email / Username", "una.one@example.com");
+            run.Type("Password", "Una#Pass1");
+            run.Tap("Sign in");
+            run.Type("Type a name or serial number", "ABC2000000000002");
+            return run.Tap("Component hierarchy");
+        }
+
+        // An action of the menu, after the parent's security code.
+        static void StartAction(AppRun run, string action)
+        {
+            run.Tap("⋮");
+            run.Tap(action);
+            run.Type("Security code", "AUTH-2002");
+            run.Tap("button   OK");
+        }
+
+        // The library's CAT-100 unit, authenticated with its code.
+        static void PickFromLibrary(AppRun run)
+        {
+            run.Tap("CAT-100 | ABC1000000000001");
+            run.Type("Security code", "AUTH-1001");
+            run.Tap("button   Authenticate");
+            run.Tap("button   OK");
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Dallatia.Mobile.EAM.Core;
+using Xunit;
+
+namespace DallatiaMobileEAM.Tests
+{
+    public class ManagedProductTests
+    {
+        // J14: an authenticated product's registration form from the gateway, filled and sent.
+        [Fact]
+        public void ProductIsRegisteredFromItsPage()
+        {
+            App.AppLocation = null;
+            App.AppPlaceMark = null;
+            var folder = Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "device.txt"), "location 45.4642 9.1900\nplace IT|Milano|Milan\n");
+            using (var run = new AppRun(folder))
+            {
+                SignIn(run);
+                run.Type("Type a name or serial number", "ABC1000000000001");
+                run.Tap("⋮");
+                run.Tap("Register");
+                run.Type("Security code", "AUTH-1001");
+                TapLast(run, "Authenticate");
+                var screen = run.Tap("Register");
+                Assert.Contains("Type Serial Number: ABC1000000000001", screen);
+
+                // The app's e-mail rule takes top-level domains of two or three letters only.
+                run.Type("Type Email Address", "una.one@example.com");
+                run.Do("pick " + run.Number("Installed by:") + " Installer");
+                run.Do("tap " + (run.Number("I agree") - 1));
+                screen = run.Tap("Submit");
+
+                Assert.Contains("Details have been submitted", screen);
+                var sent = AppRun.Gateway.Registrations.Single().ToJsonString();
+                Assert.Contains("\"formId\":\"4975\"", sent);
+                Assert.Contains("\"value\":\"ABC1000000000001\"", sent);
+                Assert.Contains("\"value\":\"Installer\"", sent);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J15: My Library's managed products, one product's purchase access switched off.
+        [Fact]
+        public void AccessSwitchOfManagedProductReachesGateway()
+        {
+            using (var run = new AppRun())
+            {
+                OpenAccessPage(run);
+                run.Do("tap " + (run.Number("Purchase access control") + 1));
+
+                var product = AppRun.Gateway.Managed["ABC1000000000001"];
+                Assert.Equal("N", product.PurchaseControl);
+                Assert.Equal("Y", product.DocControl);
+                Assert.Equal("Y", product.BomControl);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J16: Ben, once in Una's group, is added to a product, removed, added again and made its owner.
+        [Fact]
+        public void ProductUsersAreAddedRemovedAndOwnershipTransferred()
+        {
+            using (var run = new AppRun())
+            {
+                AppRun.Gateway.Groups.Single(g => g.Id == "G-1").Members["E1002"] = "Technician";
+                OpenAccessPage(run);
+                run.Tap("Product users");
+
+                Assert.Contains("Ben Two | ben.two@example.com | Read Only", AddBen(run));
+                Assert.Contains(AppRun.Gateway.Managed["ABC1000000000001"].Users, u => u["userId"] == "E1002");
+
+                run.Tap("Ben Two");
+                run.Tap("Remove product user");
+                run.Tap("OK");
+                TapLast(run, "OK");
+                run.Do("back");
+                Assert.DoesNotContain("Ben Two", run.Tap("Product users"));
+
+                AddBen(run);
+                run.Tap("Ben Two");
+                run.Tap("Make product owner");
+                run.Tap("OK");
+                TapLast(run, "OK");
+                run.Do("back");
+                var screen = run.Tap("Product users");
+
+                Assert.Contains("Ben Two | ben.two@example.com | Admin", screen);
+                Assert.Contains("Una One | una.one@example.com | Read Only", screen);
+                Assert.Equal("E1002", AppRun.Gateway.Managed["ABC1000000000001"].Master);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        static string AddBen(AppRun run)
+        {
+            run.Tap("⋮");
+            run.Tap("Add product users");
+            run.Tap("Ben Two");
+            run.Tap("button   Add");
+            return run.Tap("OK");
+        }
+
+        static void OpenAccessPage(AppRun run)
+        {
+            SignIn(run);
+            run.Do("tab 3");
+            run.Tap("Managed products");
+            run.Tap("ABC1000000000001");
+            run.Tap("⋮");
+            run.Tap("Manage product access");
+        }
+
+        static void SignIn(AppRun run)
+        {
+            run.Type("Email / Username", "una.one@example.com");
+            run.Type("Password", "Una#Pass1");
+            run.Tap("Sign in");
+        }
+
+        // A popup's button, where the page underneath shows one of the same name.
+        static void TapLast(AppRun run, string text)
+        {
+            var number = Regex.Matches(run.Screen, @"^\s*(\d+) +.*" + Regex.Escape(text) + ".*$", RegexOptions.Multiline).Last().Groups[1].Value;
+            run.Do("tap " + number);
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using Dallatia.Mobile.EAM.Core;
+using SixLabors.ImageSharp;
+using SixLabors.ImageSharp.PixelFormats;
+using Xunit;
+using ZXing;
+using ZXing.Common;
+
+namespace DallatiaMobileEAM.Tests
+{
+    public class ProductTests
+    {
+        // J9: a product sold only in the US, looked up from Germany: the regional notice, then its page with its
+        // specifications; the star puts it in the gateway's library and in My Library.
+        [Fact]
+        public void RegionalProductShowsNoticeSpecificationsAndBecomesFavourite()
+        {
+            using (var run = new AppRun(WithDevice("location 50.11 8.68\nplace DE|Darmstadt|Frankfurt\n")))
+            {
+                SignIn(run);
+                var screen = run.Type("Type a name or serial number", "CAT-400");
+                Assert.Contains("This product may not be marketed in your region.", screen);
+
+                screen = run.Tap("Continue");
+                Assert.Contains("Energy metering module for the US market.", screen);
+                run.Tap("Specification");
+                Assert.Contains("Product Name | Metering module", run.Tap("General Specifications"));
+                run.Do("back");
+
+                Assert.Contains("The product has been added to your library.", run.Tap("NotFavouriteIcon"));
+                Assert.Contains(AppRun.Gateway.Library, i => i["owner"] == "E1001" && i["catalogNumber"] == "CAT-400");
+                run.Tap("OK");
+                run.Do("tab 3");
+                Assert.Contains("row      CAT-400", run.Tap("Products"));
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J20: two scans are listed; one opens its product again; deleting it leaves the other.
+        [Fact]
+        public void ScanHistoryListsOpensAndDeletesScans()
+        {
+            var folder = WithDevice("location 41.88 -87.63\nplace US|Cook|Chicago\n");
+            using (var run = new AppRun(folder))
+            {
+                SignIn(run);
+                run.Do("tab 4");
+                foreach (var code in new[] { "s=ABC1000000000001&c=CAT-100", "s=ABC2000000000021&c=CAT-200" })
+                {
+                    run.Tap("Scan");
+                    run.Do("scan " + QrCode(folder, code));
+                    run.Do("back");
+                }
+                Assert.Contains("s=ABC1000000000001&c=CAT-100", run.Screen);
+
+                Assert.Contains("Auxiliary contact block for circuit breakers.", run.Tap("s=ABC2000000000021&c=CAT-200"));
+                run.Do("back");
+                run.Do("tap " + (run.Number("s=ABC2000000000021&c=CAT-200") + 1));
+                run.Tap("Delete");
+                var screen = run.Do("answer Ok");
+
+                Assert.DoesNotContain("CAT-200", screen);
+                Assert.Contains("s=ABC1000000000001&c=CAT-100", screen);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J23: a product's data sheet: opened in the browser, then downloaded from the gateway into My documents.
+        [Fact]
+        public void ResourceIsOpenedAndDownloadedIntoMyDocuments()
+        {
+            using (var run = new AppRun())
+            {
+                SignIn(run);
+                run.Type("Type a name or serial number", "CAT-100");
+                run.Tap("Resources");
+                run.Tap("Data sheets");
+
+                run.Tap("CAT-100 data sheet");
+                Assert.Contains("[Open] [Download]", run.Screen);
+                run.Do("answer Open");
+                run.Tap("CAT-100 data sheet");
+                var screen = run.Do("answer Download");
+                Assert.Contains("CAT-100 data sheet | en_US,en_GB | 100%", screen);
+                Assert.Contains("Resource will be available in My Library", screen);
+                run.Do("answer Ok");
+
+                run.Do("tab 3");
+                Assert.Contains("row      CAT-100 data sheet", run.Tap("My documents"));
+                Assert.True(File.Exists(Path.Combine(run.DataFolder, "sdcard", "Dallatia", "CAT-100 data sheet.pdf")));
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J27: a "what's new" card opens its page in the in-app web view.
+        [Fact]
+        public void WhatsNewCardOpensItsPage()
+        {
+            using (var run = new AppRun())
+            {
+                SignIn(run);
+                var screen = run.Tap("Smart breaker");
+
+                Assert.Contains("== Smart breaker ==", screen);
+                Assert.Contains("(web page https://www.example.com/new/1)", screen);
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        static void SignIn(AppRun run)
+        {
+            run.Type("Email / Username", "una.one@example.com");
+            run.Type("Password", "Una#Pass1");
+            run.Tap("Sign in");
+        }
+
+        static string WithDevice(string device)
+        {
+            // The app keeps the place it found for the whole process; a newly started app has none.
+            App.AppLocation = null;
+            App.AppPlaceMark = null;
+            var folder = Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "device.txt"), device);
+            return folder;
+        }
+
+        static string QrCode(string folder, string text)
+        {
+            var writer = new BarcodeWriterPixelData { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 300, Height = 300, Margin = 2 } };
+            var data = writer.Write(text);
+            var path = Path.Combine(folder, "qr" + Directory.GetFiles(folder, "qr*.png").Length + ".png");
+            using (var image = Image.LoadPixelData<Bgra32>(data.Pixels, data.Width, data.Height))
+            {
+                image.SaveAsPng(path);
+            }
+            return path;
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace DallatiaMobileEAM.Tests
+{
+    public class ReportTests
+    {
+        // J21: a seeded product's reports with their credits; the sample opens as a PDF; a report bought with the
+        // group's credits opens as a PDF and the gateway takes the credits.
+        [Fact]
+        public void ReportsAreListedSampleOpensAndGroupCreditsBuyOne()
+        {
+            using (var run = new AppRun(WithLocation()))
+            {
+                var screen = OpenReports(run, "una.one@example.com", "Una#Pass1");
+                Assert.Contains("Trip test | Overcurrent trip timing. | 5 Credit(s)", screen);
+                Assert.Contains("Insulation test | Insulation resistance at 500 V. | 20 Credit(s)", screen);
+
+                Assert.Contains("[intent] android.intent.action.VIEW", Watch(() => run.Tap("Sample Test Report")));
+                Assert.True(IsPdf(run, "20 A circuit breakerTest Report Sample-ABC1000000000001-CAT-100.pdf"));
+
+                run.Tap("Trip test");
+                Assert.Contains("Test Report-ABC1000000000001-CAT-100.pdf", Watch(() => TapLast(run, "5 Credit(s)")));
+                Assert.True(IsPdf(run, "Test Report-ABC1000000000001-CAT-100.pdf"));
+                Assert.Equal(95, AppRun.Gateway.Groups.Single(g => g.Id == "G-1").Tokens);
+                Assert.Contains(AppRun.Gateway.Purchases, p => p["userId"] == "E1001" && p["reportId"] == "R1" && p["tokentype"] == "Token");
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J21: a user without group credits buys through the app store, which answers unpaid: the purchase fails.
+        [Fact]
+        public void StorePurchaseOfAReportFails()
+        {
+            using (var run = new AppRun(WithLocation()))
+            {
+                Assert.Contains("Trip test | Overcurrent trip timing. | 50", OpenReports(run, "ben.two@example.com", "Ben#Pass2"));
+
+                run.Tap("Trip test");
+                Assert.Contains("The report purchase failed.", TapLast(run, "50"));
+                Assert.DoesNotContain(AppRun.Gateway.Purchases, p => p["userId"] == "E1002");
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // J22: the order's manufacturing document is listed, downloaded and opened.
+        [Fact]
+        public void EnoviaDocumentIsDownloadedAndOpened()
+        {
+            using (var run = new AppRun(WithLocation()))
+            {
+                SignIn(run, "una.one@example.com", "Una#Pass1");
+                run.Type("Type a name or serial number", "ABC2000000000002");
+                run.Tap("Manufacturing documents");
+                Authenticate(run, "AUTH-2002");
+                var screen = run.Tap("GreyCloseIcon");
+                Assert.Contains("Factory test certificate | Test certificate", screen);
+
+                run.Tap("Factory test certificate");
+                Assert.Contains("cert.pdf has been downloaded.", run.Tap("OK"));
+                Assert.Contains("[intent] android.intent.action.VIEW", Watch(() => run.Tap("Open file")));
+                Assert.True(IsPdf(run, "cert.pdf"));
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        static string OpenReports(AppRun run, string user, string password)
+        {
+            SignIn(run, user, password);
+            run.Type("Type a name or serial number", "ABC1000000000001");
+            run.Tap("⋮");
+            run.Tap("Test reports");
+            Authenticate(run, "AUTH-1001");
+            return run.Tap("Buy data");
+        }
+
+        static void SignIn(AppRun run, string user, string password)
+        {
+            run.Type("Email / Username", user);
+            run.Type("Password", password);
+            run.Tap("Sign in");
+        }
+
+        static void Authenticate(AppRun run, string code)
+        {
+            run.Type("Security code", code);
+            TapLast(run, "Authenticate");
+        }
+
+        /// <summary>
+        /// Taps the last numbered element whose line holds the text (a popup's button lies over the page's).
+        /// </summary>
+        static string TapLast(AppRun run, string text)
+        {
+            var number = Regex.Matches(run.Screen, @"^\s*(\d+) +(.*)$", RegexOptions.Multiline)
+                .Where(m => m.Groups[2].Value.Contains(text)).Last().Groups[1].Value;
+            return run.Do("tap " + number);
+        }
+
+        /// <summary>
+        /// What the app printed outside the page (the "[intent] ..." lines) while the action ran.
+        /// </summary>
+        static string Watch(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        static bool IsPdf(AppRun run, string name)
+        {
+            var path = Path.Combine(run.DataFolder, "sdcard", "Dallatia", name);
+            return File.Exists(path) && File.ReadAllText(path).StartsWith("%PDF");
+        }
+
+        static string WithLocation()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "device.txt"), "location 39.78 -89.65\nplace US|Sangamon|Springfield\n");
+            return folder;
+        }
+    }
+}
