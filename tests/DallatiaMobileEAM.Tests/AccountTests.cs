@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using Dallatia.Mobile.EAM.Core;
 using Xunit;
 
 namespace DallatiaMobileEAM.Tests
@@ -11,15 +10,13 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void ForgotPasswordSendsTheRecoveryMail()
         {
-            // A new process starts with no user; an earlier run in this one may have left one signed in.
-            App.CurrentUser = null;
             using (var run = new AppRun())
             {
                 run.Tap("Forgot your password?");
-                Assert.Contains("button   Missing information", TapLast(run, "Submit"));
+                Assert.Contains("button   Missing information", run.TapLast("Submit"));
 
                 run.Type("Email:", "una.one@example.com");
-                var screen = TapLast(run, "Submit");
+                var screen = run.TapLast("Submit");
 
                 Assert.Contains("An email has been sent to your account email address", screen);
                 Assert.Contains(AppRun.Gateway.Mails, m => (string)m["emailtoid"] == "una.one@example.com");
@@ -32,7 +29,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run, "una.one@example.com", "Una#Pass1");
+                run.SignIn("una.one@example.com", "Una#Pass1");
                 run.Tap("My Profile");
                 run.Tap("Change password");
                 run.Type("current password", "Una#Pass1");
@@ -42,9 +39,9 @@ namespace DallatiaMobileEAM.Tests
                 run.Do("answer OK");
                 Assert.Contains("== Sign in ==", run.Tap("Sign out"));
 
-                Assert.Contains("Incorrect username or password.", SignIn(run, "una.one@example.com", "Una#Pass1"));
+                Assert.Contains("Incorrect username or password.", run.SignIn("una.one@example.com", "Una#Pass1"));
                 run.Do("answer Ok");
-                Assert.Contains("== Home ==", SignIn(run, "una.one@example.com", "New@Pass22"));
+                Assert.Contains("== Home ==", run.SignIn("una.one@example.com", "New@Pass22"));
             }
         }
 
@@ -63,7 +60,7 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("This user is already registered.", Register(run, "cal.three@example.com"));
                 run.Do("answer Ok");
 
-                Assert.Contains("== Home ==", SignIn(run, "cal.three@example.com", password));
+                Assert.Contains("== Home ==", run.SignIn("cal.three@example.com", password));
                 Assert.Empty(run.Phone.Crashes);
             }
         }
@@ -81,24 +78,6 @@ namespace DallatiaMobileEAM.Tests
             run.Type("Postal / ZIP code", "20100");
             run.Do("pick " + run.Number("picker") + " Italy");
             return run.Tap("Register");
-        }
-
-        static string SignIn(AppRun run, string user, string password)
-        {
-            run.Type("Email / Username", user);
-            run.Type("Password", password);
-            return run.Tap("Sign in");
-        }
-
-        /// <summary>
-        /// Taps the last numbered element whose line holds the text (the forgot-password form lies over the
-        /// change-password one, and both have a Submit button).
-        /// </summary>
-        static string TapLast(AppRun run, string text)
-        {
-            var number = Regex.Matches(run.Screen, @"^\s*(\d+) +(.*)$", RegexOptions.Multiline)
-                .Where(m => m.Groups[2].Value.Contains(text)).Last().Groups[1].Value;
-            return run.Do("tap " + number);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace DallatiaMobileEAM.Tests
@@ -10,7 +9,7 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void AddedComponentJoinsTheHierarchy()
         {
-            using (var run = new AppRun())
+            using (var run = new AppRun(device: AppRun.InMilan))
             {
                 var screen = OpenBillOfMaterial(run);
                 Assert.Contains("ABC2000000000021", screen);
@@ -33,7 +32,7 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void ReplacedComponentShowsInTheBillOfMaterial()
         {
-            using (var run = new AppRun())
+            using (var run = new AppRun(device: AppRun.InMilan))
             {
                 OpenBillOfMaterial(run);
                 StartAction(run, "Replace component");
@@ -57,7 +56,7 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void RemovedComponentLeavesTheBillOfMaterial()
         {
-            using (var run = new AppRun())
+            using (var run = new AppRun(device: AppRun.InMilan))
             {
                 OpenBillOfMaterial(run);
                 StartAction(run, "Remove component");
@@ -76,10 +75,7 @@ namespace DallatiaMobileEAM.Tests
         // Signed in with a known position, the seeded assembly looked up on Home, its component hierarchy opened.
         static string OpenBillOfMaterial(AppRun run)
         {
-            File.WriteAllText(Path.Combine(run.DataFolder, "device.txt"), "location 45.4642 9.1900\nplace IT|Milano|Milan\n");
-            run.Type("Email / Username", "una.one@example.com");
-            run.Type("Password", "Una#Pass1");
-            run.Tap("Sign in");
+            run.SignIn();
             run.Type("Type a name or serial number", "ABC2000000000002");
             return run.Tap("Component hierarchy");
         }

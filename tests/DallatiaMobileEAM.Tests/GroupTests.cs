@@ -11,7 +11,8 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run, "una.one@example.com", "Una#Pass1");
+                run.SignIn("una.one@example.com", "Una#Pass1");
+                run.Tap("My Profile");
                 run.Tap("My Group");
                 run.Tap("⋮");
                 run.Tap("End group");
@@ -34,7 +35,8 @@ namespace DallatiaMobileEAM.Tests
                 run.Do("back");
                 run.Tap("Sign out");
 
-                SignIn(run, "ben.two@example.com", "Ben#Pass2");
+                run.SignIn("ben.two@example.com", "Ben#Pass2");
+                run.Tap("My Profile");
                 run.Tap("Group invitations");
                 run.Tap("Crew B");
                 run.Tap("Join group");
@@ -44,7 +46,8 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Equal("Technician", group.Members["E1002"]);
                 run.Tap("Sign out");
 
-                SignIn(run, "una.one@example.com", "Una#Pass1");
+                run.SignIn("una.one@example.com", "Una#Pass1");
+                run.Tap("My Profile");
                 run.Tap("My Group");
                 run.Do("tap " + (run.Number("Ben Two") + 1));
                 run.Tap("Change access");
@@ -54,14 +57,6 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Equal("Contractor", group.Members["E1002"]);
                 Assert.Empty(run.Phone.Crashes);
             }
-        }
-
-        private static void SignIn(AppRun run, string user, string password)
-        {
-            run.Type("Email / Username", user);
-            run.Type("Password", password);
-            run.Tap("Sign in");
-            run.Tap("My Profile");
         }
     }
 }

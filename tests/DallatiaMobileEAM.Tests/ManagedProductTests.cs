@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
-using Dallatia.Mobile.EAM.Core;
 using Xunit;
 
 namespace DallatiaMobileEAM.Tests
@@ -13,24 +9,17 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void ProductIsRegisteredFromItsPage()
         {
-            App.AppLocation = null;
-            App.AppPlaceMark = null;
-            var folder = Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "device.txt"), "location 45.4642 9.1900\nplace IT|Milano|Milan\n");
-            using (var run = new AppRun(folder))
+            using (var run = new AppRun(device: AppRun.InMilan))
             {
-                SignIn(run);
+                run.SignIn();
                 run.Type("Type a name or serial number", "ABC1000000000001");
                 run.Tap("⋮");
                 run.Tap("Register");
                 run.Type("Security code", "AUTH-1001");
-                TapLast(run, "Authenticate");
+                run.TapLast("Authenticate");
                 var screen = run.Tap("Register");
                 Assert.Contains("Type Serial Number: ABC1000000000001", screen);
 
-                // The app's e-mail rule takes top-level domains of two or three letters only.
-                run.Type("Type Email Address", "una.one@example.com");
                 run.Do("pick " + run.Number("Installed by:") + " Installer");
                 run.Do("tap " + (run.Number("I agree") - 1));
                 screen = run.Tap("Submit");
@@ -77,7 +66,7 @@ namespace DallatiaMobileEAM.Tests
                 run.Tap("Ben Two");
                 run.Tap("Remove product user");
                 run.Tap("OK");
-                TapLast(run, "OK");
+                run.TapLast("OK");
                 run.Do("back");
                 Assert.DoesNotContain("Ben Two", run.Tap("Product users"));
 
@@ -85,7 +74,7 @@ namespace DallatiaMobileEAM.Tests
                 run.Tap("Ben Two");
                 run.Tap("Make product owner");
                 run.Tap("OK");
-                TapLast(run, "OK");
+                run.TapLast("OK");
                 run.Do("back");
                 var screen = run.Tap("Product users");
 
@@ -107,26 +96,12 @@ namespace DallatiaMobileEAM.Tests
 
         static void OpenAccessPage(AppRun run)
         {
-            SignIn(run);
+            run.SignIn();
             run.Do("tab 3");
             run.Tap("Managed products");
             run.Tap("ABC1000000000001");
             run.Tap("⋮");
             run.Tap("Manage product access");
-        }
-
-        static void SignIn(AppRun run)
-        {
-            run.Type("Email / Username", "una.one@example.com");
-            run.Type("Password", "Una#Pass1");
-            run.Tap("Sign in");
-        }
-
-        // A popup's button, where the page underneath shows one of the same name.
-        static void TapLast(AppRun run, string text)
-        {
-            var number = Regex.Matches(run.Screen, @"^\s*(\d+) +.*" + Regex.Escape(text) + ".*$", RegexOptions.Multiline).Last().Groups[1].Value;
-            run.Do("tap " + number);
         }
     }
 }

@@ -1,11 +1,5 @@
-using System;
 using System.IO;
-using Dallatia.Mobile.EAM.Core;
-using SixLabors.ImageSharp;
-using SixLabors.ImageSharp.PixelFormats;
 using Xunit;
-using ZXing;
-using ZXing.Common;
 
 namespace DallatiaMobileEAM.Tests
 {
@@ -16,9 +10,9 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void RegionalProductShowsNoticeSpecificationsAndBecomesFavourite()
         {
-            using (var run = new AppRun(WithDevice("location 50.11 8.68\nplace DE|Darmstadt|Frankfurt\n")))
+            using (var run = new AppRun(device: "location 50.11 8.68\nplace DE|Darmstadt|Frankfurt\n"))
             {
-                SignIn(run);
+                run.SignIn();
                 var screen = run.Type("Type a name or serial number", "CAT-400");
                 Assert.Contains("This product may not be marketed in your region.", screen);
 
@@ -41,15 +35,14 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void ScanHistoryListsOpensAndDeletesScans()
         {
-            var folder = WithDevice("location 41.88 -87.63\nplace US|Cook|Chicago\n");
-            using (var run = new AppRun(folder))
+            using (var run = new AppRun(device: "location 41.88 -87.63\nplace US|Cook|Chicago\n"))
             {
-                SignIn(run);
+                run.SignIn();
                 run.Do("tab 4");
                 foreach (var code in new[] { "s=ABC1000000000001&c=CAT-100", "s=ABC2000000000021&c=CAT-200" })
                 {
                     run.Tap("Scan");
-                    run.Do("scan " + QrCode(folder, code));
+                    run.Do("scan " + run.QrPicture(code));
                     run.Do("back");
                 }
                 Assert.Contains("s=ABC1000000000001&c=CAT-100", run.Screen);
@@ -72,7 +65,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run);
+                run.SignIn();
                 run.Type("Type a name or serial number", "CAT-100");
                 run.Tap("Resources");
                 run.Tap("Data sheets");
@@ -99,43 +92,13 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run);
+                run.SignIn();
                 var screen = run.Tap("Smart breaker");
 
                 Assert.Contains("== Smart breaker ==", screen);
                 Assert.Contains("(web page https://www.example.com/new/1)", screen);
                 Assert.Empty(run.Phone.Crashes);
             }
-        }
-
-        static void SignIn(AppRun run)
-        {
-            run.Type("Email / Username", "una.one@example.com");
-            run.Type("Password", "Una#Pass1");
-            run.Tap("Sign in");
-        }
-
-        static string WithDevice(string device)
-        {
-            // The app keeps the place it found for the whole process; a newly started app has none.
-            App.AppLocation = null;
-            App.AppPlaceMark = null;
-            var folder = Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "device.txt"), device);
-            return folder;
-        }
-
-        static string QrCode(string folder, string text)
-        {
-            var writer = new BarcodeWriterPixelData { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 300, Height = 300, Margin = 2 } };
-            var data = writer.Write(text);
-            var path = Path.Combine(folder, "qr" + Directory.GetFiles(folder, "qr*.png").Length + ".png");
-            using (var image = Image.LoadPixelData<Bgra32>(data.Pixels, data.Width, data.Height))
-            {
-                image.SaveAsPng(path);
-            }
-            return path;
         }
     }
 }

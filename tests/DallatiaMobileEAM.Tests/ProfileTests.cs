@@ -11,7 +11,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run);
+                run.SignIn();
                 run.Tap("My Profile");
                 run.Tap("Personal information");
                 Assert.Contains("una.one@example.com", run.Screen);
@@ -57,7 +57,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run);
+                run.SignIn();
                 run.Tap("My Profile");
                 run.Tap("Help");
 
@@ -71,16 +71,9 @@ namespace DallatiaMobileEAM.Tests
 
         private static string OpenSettings(AppRun run)
         {
-            SignIn(run);
+            run.SignIn();
             run.Tap("My Profile");
             return run.Tap("Settings");
-        }
-
-        private static void SignIn(AppRun run)
-        {
-            run.Type("Email / Username", "una.one@example.com");
-            run.Type("Password", "Una#Pass1");
-            run.Tap("Sign in");
         }
     }
 }

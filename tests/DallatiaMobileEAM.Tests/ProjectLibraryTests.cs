@@ -17,7 +17,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run);
+                run.SignIn();
                 run.Do("tab 2");
                 run.Tap("⋮");
                 run.Tap("Create new project");
@@ -69,9 +69,9 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void LibraryListsProductsAndDocumentsAndRemovesOne()
         {
-            using (var run = new AppRun(WithDevice("location 39.78 -89.65\nplace US|Sangamon|Springfield")))
+            using (var run = new AppRun(device: AppRun.InSpringfield))
             {
-                SignIn(run);
+                run.SignIn();
                 run.Do("tab 3");
                 var screen = run.Tap("Products");
                 Assert.Contains("PF-500 | ABC2000000000002", screen);
@@ -83,7 +83,7 @@ namespace DallatiaMobileEAM.Tests
                 run.Tap("Test reports");
                 run.Type("Security code", "AUTH-1001");
                 // The popup's button lies over the page's.
-                run.Do("tap " + run.Screen.Split('\n').Last(l => l.Contains("button   Authenticate")).Trim().Split(' ')[0]);
+                run.TapLast("button   Authenticate");
                 run.Tap("Buy data");
                 run.Tap("Sample Test Report");
                 run.Do("back");
@@ -109,7 +109,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                SignIn(run);
+                run.SignIn();
                 run.Do("tab 3");
                 run.Tap("Products");
                 var device = Path.Combine(run.DataFolder, "device.txt");
@@ -133,13 +133,6 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        static void SignIn(AppRun run)
-        {
-            run.Type("Email / Username", "una.one@example.com");
-            run.Type("Password", "Una#Pass1");
-            run.Tap("Sign in");
-        }
-
         static int Rows(string screen)
         {
             return screen.Split('\n').Count(l => l.Contains(" row "));
@@ -148,14 +141,6 @@ namespace DallatiaMobileEAM.Tests
         static Gateway.ProjectRecord Project(string name)
         {
             return AppRun.Gateway.Projects.SingleOrDefault(p => p.Owner == "E1001" && p.Fields["projectName"] == name);
-        }
-
-        static string WithDevice(string lines)
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "eam-" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "device.txt"), lines + "\n");
-            return folder;
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace DallatiaMobileEAM.Tests
@@ -13,7 +12,7 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void ReportsAreListedSampleOpensAndGroupCreditsBuyOne()
         {
-            using (var run = new AppRun(WithLocation()))
+            using (var run = new AppRun(device: AppRun.InSpringfield))
             {
                 var screen = OpenReports(run, "una.one@example.com", "Una#Pass1");
                 Assert.Contains("Trip test | Overcurrent trip timing. | 5 Credit(s)", screen);
@@ -23,7 +22,7 @@ namespace DallatiaMobileEAM.Tests
                 Assert.True(IsPdf(run, "20 A circuit breakerTest Report Sample-ABC1000000000001-CAT-100.pdf"));
 
                 run.Tap("Trip test");
-                Assert.Contains("Test Report-ABC1000000000001-CAT-100.pdf", Watch(() => TapLast(run, "5 Credit(s)")));
+                Assert.Contains("Test Report-ABC1000000000001-CAT-100.pdf", Watch(() => run.TapLast("5 Credit(s)")));
                 Assert.True(IsPdf(run, "Test Report-ABC1000000000001-CAT-100.pdf"));
                 Assert.Equal(95, AppRun.Gateway.Groups.Single(g => g.Id == "G-1").Tokens);
                 Assert.Contains(AppRun.Gateway.Purchases, p => p["userId"] == "E1001" && p["reportId"] == "R1" && p["tokentype"] == "Token");
@@ -35,12 +34,12 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void StorePurchaseOfAReportFails()
         {
-            using (var run = new AppRun(WithLocation()))
+            using (var run = new AppRun(device: AppRun.InSpringfield))
             {
                 Assert.Contains("Trip test | Overcurrent trip timing. | 50", OpenReports(run, "ben.two@example.com", "Ben#Pass2"));
 
                 run.Tap("Trip test");
-                Assert.Contains("The report purchase failed.", TapLast(run, "50"));
+                Assert.Contains("The report purchase failed.", run.TapLast("50"));
                 Assert.DoesNotContain(AppRun.Gateway.Purchases, p => p["userId"] == "E1002");
                 Assert.Empty(run.Phone.Crashes);
             }
@@ -50,9 +49,9 @@ namespace DallatiaMobileEAM.Tests
         [Fact]
         public void EnoviaDocumentIsDownloadedAndOpened()
         {
-            using (var run = new AppRun(WithLocation()))
+            using (var run = new AppRun(device: AppRun.InSpringfield))
             {
-                SignIn(run, "una.one@example.com", "Una#Pass1");
+                run.SignIn("una.one@example.com", "Una#Pass1");
                 run.Type("Type a name or serial number", "ABC2000000000002");
                 run.Tap("Manufacturing documents");
                 Authenticate(run, "AUTH-2002");
@@ -69,7 +68,7 @@ namespace DallatiaMobileEAM.Tests
 
         static string OpenReports(AppRun run, string user, string password)
         {
-            SignIn(run, user, password);
+            run.SignIn(user, password);
             run.Type("Type a name or serial number", "ABC1000000000001");
             run.Tap("⋮");
             run.Tap("Test reports");
@@ -77,27 +76,10 @@ namespace DallatiaMobileEAM.Tests
             return run.Tap("Buy data");
         }
 
-        static void SignIn(AppRun run, string user, string password)
-        {
-            run.Type("Email / Username", user);
-            run.Type("Password", password);
-            run.Tap("Sign in");
-        }
-
         static void Authenticate(AppRun run, string code)
         {
             run.Type("Security code", code);
-            TapLast(run, "Authenticate");
-        }
-
-        /// <summary>
-        /// Taps the last numbered element whose line holds the text (a popup's button lies over the page's).
-        /// </summary>
-        static string TapLast(AppRun run, string text)
-        {
-            var number = Regex.Matches(run.Screen, @"^\s*(\d+) +(.*)$", RegexOptions.Multiline)
-                .Where(m => m.Groups[2].Value.Contains(text)).Last().Groups[1].Value;
-            return run.Do("tap " + number);
+            run.TapLast("Authenticate");
         }
 
         /// <summary>
@@ -123,14 +105,6 @@ namespace DallatiaMobileEAM.Tests
         {
             var path = Path.Combine(run.DataFolder, "sdcard", "Dallatia", name);
             return File.Exists(path) && File.ReadAllText(path).StartsWith("%PDF");
-        }
-
-        static string WithLocation()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "eam-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "device.txt"), "location 39.78 -89.65\nplace US|Sangamon|Springfield\n");
-            return folder;
         }
     }
 }

@@ -10,9 +10,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun())
             {
-                run.Type("Email / Username", "una.one@example.com");
-                run.Type("Password", "Una#Pass1");
-                var screen = run.Tap("Sign in");
+                var screen = run.SignIn("una.one@example.com", "Una#Pass1");
 
                 Assert.Contains("== Home ==", screen);
                 Assert.Contains("My Projects", screen);
@@ -62,7 +60,7 @@ namespace DallatiaMobileEAM.Tests
             using (var run = new AppRun())
             {
                 folder = run.DataFolder;
-                SignIn(run, "una.one@example.com", "Una#Pass1");
+                run.SignIn("una.one@example.com", "Una#Pass1");
             }
 
             using (var run = new AppRun(folder))
@@ -71,13 +69,6 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("Password: *********", run.Screen);
                 Assert.Contains("== Home ==", run.Tap("Sign in"));
             }
-        }
-
-        static string SignIn(AppRun run, string user, string password)
-        {
-            run.Type("Email / Username", user);
-            run.Type("Password", password);
-            return run.Tap("Sign in");
         }
     }
 }
