@@ -4,8 +4,8 @@ namespace DallatiaMobileEAM.Tests
 {
     public class BillOfMaterialTests
     {
-        // J10: the seeded parent shows its two children; a library product added as a component is held by the
-        // gateway's hierarchy and shown when the bill of materials comes back.
+        // J10: the seeded parent shows its two children; a library product with no serial, given one at the serial
+        // prompt, is added as a component: held by the gateway's hierarchy and shown when the bill of materials comes back.
         [Fact]
         public void AddedComponentJoinsTheHierarchy()
         {
@@ -16,13 +16,18 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("ABC2000000000022", screen);
 
                 StartAction(run, "Add component");
-                PickFromLibrary(run);
+                run.Tap("row      CAT-200");
+                run.TypeLast("Serial number:", "ABC2000000000023");
+                run.TapLast("Submit");
+                run.Type("Security code", "AUTH-2023");
+                run.Tap("button   Authenticate");
+                run.Tap("button   OK");
                 Assert.Contains("The component has been added to the bill of material.", run.Tap("Continue"));
                 screen = run.Tap("button   OK");
 
-                Assert.Equal("ABC2000000000002", AppRun.Gateway.Serial("ABC1000000000001").Parent);
+                Assert.Equal("ABC2000000000002", AppRun.Gateway.Serial("ABC2000000000023").Parent);
                 Assert.Contains("== Bill of material ==", screen);
-                Assert.Contains("ABC1000000000001", screen);
+                Assert.Contains("ABC2000000000023", screen);
                 Assert.Empty(run.Phone.Crashes);
             }
         }
@@ -52,7 +57,8 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J12: a child removed: the gateway clears its parent and the bill of materials no longer lists it.
+        // J12: a child removed by scanning its code: the gateway clears its parent and the bill of materials no longer
+        // lists it.
         [Fact]
         public void RemovedComponentLeavesTheBillOfMaterial()
         {
@@ -60,7 +66,8 @@ namespace DallatiaMobileEAM.Tests
             {
                 OpenBillOfMaterial(run);
                 StartAction(run, "Remove component");
-                run.Tap("ABC2000000000021");
+                run.Tap("ScanGreyIcon");
+                run.Do("scan " + run.QrPicture("ABC2000000000021"));
                 Assert.Contains("The bill of material has been updated.", run.Tap("Confirm"));
                 var screen = run.Tap("button   OK");
 

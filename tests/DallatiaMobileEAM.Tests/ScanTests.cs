@@ -56,8 +56,8 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J7: a product found by its catalogue number asks for a serial: a wrong one fails with the gateway's
-        // message, the right one is validated and the product carries it into authentication.
+        // J7: a product found by its catalogue number asks for a serial: a wrong one, or one of another product, fails
+        // with the gateway's message; the right one is validated and the product carries it into authentication.
         [Fact]
         public void SerialPromptValidatesTheRightSerial()
         {
@@ -72,6 +72,9 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("Invalid serial number.", screen);
                 Assert.Contains("The serial number you entered was not found", screen);
 
+                run.TapLast("Try again");
+                run.TypeLast("Serial number:", "ABC2000000000021");
+                Assert.Contains("does not match the product", run.TapLast("Submit"));
                 run.TapLast("Try again");
                 run.TypeLast("Serial number:", "ABC1000000000001");
                 screen = run.TapLast("Submit");

@@ -147,11 +147,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
         public async Task<bool> ValidateSerialProduct()
         {
             ShowProgress = true;
-            // Only "SerialNum" is ever added here, so the "CatalogNum" lookups below always yield
-            // an empty string.
+            // "CatalogNum" is the product the dialog was opened for, so the service can tell a serial
+            // of another product; with no product it stays empty.
             Dictionary<string, string> Prod = new Dictionary<string, string>();
 
             Prod.Add("SerialNum", SerialNumber);
+            Prod.Add("CatalogNum", SelectedProduct?.catalogNumber ?? string.Empty);
 
             if (Location == null)
                 Location = await CommonHelperUtility.GetLocation();

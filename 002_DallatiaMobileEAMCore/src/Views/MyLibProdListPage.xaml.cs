@@ -162,7 +162,12 @@ namespace Dallatia.Mobile.EAM.Core.Views
                 EAMDialogService eamDialogs = new EAMDialogService();
                 if (!validationResult)
                 {
-                    validationResult = (await eamDialogs.AskSerialNumberDialogAsync(vm.SelectedProduct)).ValidationResult;
+                    SerialValidationEventArgs feedback = await eamDialogs.AskSerialNumberDialogAsync(vm.SelectedProduct);
+                    validationResult = feedback.ValidationResult;
+                    if (validationResult)
+                    {
+                        vm.SelectedProduct.SerialNumber = feedback.SelectedProduct.SerialNumber;
+                    }
                 }
                 if (validationResult)
                 {
