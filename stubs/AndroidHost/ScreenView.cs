@@ -155,7 +155,7 @@ namespace AndroidHost
 
         void DrawPage(Page page)
         {
-            if (page.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null)
+            if (page.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null || Camera(page) != null)
             {
                 Note(null, "(camera on: `scan FILE` shows it a picture)");
             }
@@ -217,48 +217,48 @@ namespace AndroidHost
                     }
                     return;
                 case Entry entry:
-                    Add(depth, "entry", Field(entry.Placeholder, entry.IsPassword ? new string('*', (entry.Text ?? "").Length) : entry.Text) + Disabled(entry.IsEnabled), null)
+                    Add(depth, "entry", Field(entry.Placeholder, entry.IsPassword ? new string('*', (entry.Text ?? "").Length) : entry.Text) + Disabled(Touchable(entry)), null)
                         .Type = s => Type(entry, s, () => ((IEntryController)entry).SendCompleted());
                     return;
                 case Editor editor:
-                    Add(depth, "editor", Field(editor.Placeholder, editor.Text) + Disabled(editor.IsEnabled), null)
+                    Add(depth, "editor", Field(editor.Placeholder, editor.Text) + Disabled(Touchable(editor)), null)
                         .Type = s => Type(editor, s, () => ((IEditorController)editor).SendCompleted());
                     return;
                 case SearchBar search:
-                    Add(depth, "search", Field(search.Placeholder, search.Text) + Disabled(search.IsEnabled), null)
+                    Add(depth, "search", Field(search.Placeholder, search.Text) + Disabled(Touchable(search)), null)
                         .Type = s => Type(search, s, () => ((ISearchBarController)search).OnSearchButtonPressed());
                     return;
                 case Button button:
                     var check = button.GetType().GetProperty("IsChecked")?.GetValue(button);
                     var mark = check == null ? "" : (check as bool? == true ? "(o) " : "( ) ");
-                    Add(depth, "button", mark + Transform(button.Text, button.TextTransform) + Disabled(button.IsEnabled), () => Click(button));
+                    Add(depth, "button", mark + Transform(button.Text, button.TextTransform) + Disabled(Touchable(button)), () => Click(button));
                     return;
                 case ImageButton imageButton:
-                    Add(depth, "image", Source(imageButton.Source) + Disabled(imageButton.IsEnabled), () => Click(imageButton));
+                    Add(depth, "image", Source(imageButton.Source) + Disabled(Touchable(imageButton)), () => Click(imageButton));
                     return;
                 case Switch toggle:
-                    Add(depth, "switch", (toggle.IsToggled ? "on" : "off") + Disabled(toggle.IsEnabled),
+                    Add(depth, "switch", (toggle.IsToggled ? "on" : "off") + Disabled(Touchable(toggle)),
                         () => Set(toggle, Switch.IsToggledProperty, !toggle.IsToggled));
                     return;
                 case CheckBox checkBox:
-                    Add(depth, "check", (checkBox.IsChecked ? "[x]" : "[ ]") + Disabled(checkBox.IsEnabled),
+                    Add(depth, "check", (checkBox.IsChecked ? "[x]" : "[ ]") + Disabled(Touchable(checkBox)),
                         () => Set(checkBox, CheckBox.IsCheckedProperty, !checkBox.IsChecked));
                     return;
                 case RadioButton radio:
-                    Add(depth, "radio", (radio.IsChecked ? "(o) " : "( ) ") + radio.ContentAsString() + Disabled(radio.IsEnabled),
+                    Add(depth, "radio", (radio.IsChecked ? "(o) " : "( ) ") + radio.ContentAsString() + Disabled(Touchable(radio)),
                         () => Set(radio, RadioButton.IsCheckedProperty, true));
                     return;
                 case Picker picker:
-                    var line = Add(depth, "picker", Field(picker.Title, picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "") + Disabled(picker.IsEnabled),
+                    var line = Add(depth, "picker", Field(picker.Title, picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "") + Disabled(Touchable(picker)),
                         () => "(choices: " + string.Join(" | ", picker.Items) + ")");
                     line.Pick = s => Pick(picker, s);
                     return;
                 case DatePicker datePicker:
-                    Add(depth, "date", datePicker.Date.ToString("yyyy-MM-dd") + Disabled(datePicker.IsEnabled), null)
+                    Add(depth, "date", datePicker.Date.ToString("yyyy-MM-dd") + Disabled(Touchable(datePicker)), null)
                         .Pick = s => DateTime.TryParse(s, out var date) ? Set(datePicker, DatePicker.DateProperty, date.Date) : "(not a date: " + s + ")";
                     return;
                 case TimePicker timePicker:
-                    Add(depth, "time", timePicker.Time.ToString(@"hh\:mm") + Disabled(timePicker.IsEnabled), null)
+                    Add(depth, "time", timePicker.Time.ToString(@"hh\:mm") + Disabled(Touchable(timePicker)), null)
                         .Pick = s => TimeSpan.TryParse(s, out var time) ? Set(timePicker, TimePicker.TimeProperty, time) : "(not a time: " + s + ")";
                     return;
                 case ActivityIndicator indicator:
@@ -291,7 +291,7 @@ namespace AndroidHost
                         }
                         else
                         {
-                            Add(depth, "row", CellText(cell), () => Do(table.IsEnabled && cell.IsEnabled, () => ((ITableViewController)table).Model.RowSelected(cell)));
+                            Add(depth, "row", CellText(cell), () => Do(Touchable(table) && cell.IsEnabled, () => ((ITableViewController)table).Model.RowSelected(cell)));
                         }
                     }
                     return;
@@ -361,7 +361,7 @@ namespace AndroidHost
 
         void DrawCell(ListView list, Cell cell, int depth, int group, int index)
         {
-            Func<string> tap = () => Do(list.IsEnabled && cell.IsEnabled, () =>
+            Func<string> tap = () => Do(Touchable(list) && cell.IsEnabled, () =>
             {
                 if (group < 0)
                 {
@@ -539,7 +539,8 @@ namespace AndroidHost
             {
                 pages.Add(page);
             }
-            var scanner = pages.LastOrDefault(p => p.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null);
+            var scanner = (Element)pages.LastOrDefault(p => p.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null)
+                ?? Camera(PopupNavigation.Instance.PopupStack.LastOrDefault() ?? pages.Last());
             if (scanner == null)
             {
                 return "(no scanner is open)";
@@ -553,9 +554,25 @@ namespace AndroidHost
             return null;
         }
 
+        /// <summary>
+        /// A camera view shown inside the page (a ZXingScannerView of the app's own layout) that is scanning.
+        /// </summary>
+        static Element Camera(Element element)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+            {
+                return null;
+            }
+            if (element is View && element.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null)
+            {
+                return element.GetType().GetProperty("IsScanning")?.GetValue(element) as bool? == true ? element : null;
+            }
+            return ((IElementController)element).LogicalChildren.Select(Camera).FirstOrDefault(c => c != null);
+        }
+
         static string Type(InputView input, string text, Action done)
         {
-            if (!input.IsEnabled || input.IsReadOnly)
+            if (!Touchable(input) || input.IsReadOnly)
             {
                 return "(the field does not take text)";
             }
@@ -587,7 +604,7 @@ namespace AndroidHost
 
         static string Click(View button)
         {
-            return Do(button.IsEnabled, () =>
+            return Do(Touchable(button), () =>
             {
                 var controller = (IButtonController)button;
                 controller.SendPressed();
@@ -598,12 +615,28 @@ namespace AndroidHost
 
         static string Set(Element element, BindableProperty property, object value)
         {
-            if (element is VisualElement visual && !visual.IsEnabled)
+            if (element is VisualElement visual && !Touchable(visual))
             {
                 return "(it is disabled)";
             }
             ((IElementController)element).SetValueFromRenderer(property, value);
             return null;
+        }
+
+        /// <summary>
+        /// A touch reaches a view that is enabled and that neither it nor a parent passes through (InputTransparent, a
+        /// layout's cascading to its children); else it is as if disabled.
+        /// </summary>
+        static bool Touchable(VisualElement view)
+        {
+            for (Element element = view; element is VisualElement visual; element = element.Parent)
+            {
+                if (visual.InputTransparent && (visual == view || (visual as Layout)?.CascadeInputTransparent != false))
+                {
+                    return false;
+                }
+            }
+            return view.IsEnabled;
         }
 
         static string Do(bool enabled, Action action)
@@ -624,7 +657,7 @@ namespace AndroidHost
                 return null;
             }
             var single = taps.Where(t => t.NumberOfTapsRequired <= 1).ToList();
-            return () => Do(view.IsEnabled, () => (single.Count > 0 ? single : taps).ForEach(t => t.SendTapped(view)));
+            return () => Do(Touchable(view), () => (single.Count > 0 ? single : taps).ForEach(t => t.SendTapped(view)));
         }
 
         static string LabelText(Label label)
