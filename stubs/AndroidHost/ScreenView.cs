@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Android.App;
@@ -155,7 +156,7 @@ namespace AndroidHost
 
         void DrawPage(Page page)
         {
-            if (page.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null || Camera(page) != null)
+            if (Camera(page) != null)
             {
                 Note(null, "(camera on: `scan FILE` shows it a picture)");
             }
@@ -539,7 +540,7 @@ namespace AndroidHost
             {
                 pages.Add(page);
             }
-            var scanner = (Element)pages.LastOrDefault(p => p.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null)
+            var scanner = (Element)pages.LastOrDefault(p => SeePicture(p) != null)
                 ?? Camera(PopupNavigation.Instance.PopupStack.LastOrDefault() ?? pages.Last());
             if (scanner == null)
             {
@@ -550,12 +551,13 @@ namespace AndroidHost
             {
                 return "(no file " + file + ")";
             }
-            scanner.GetType().GetMethod("SeePicture", new[] { typeof(string) }).Invoke(scanner, new object[] { path });
+            SeePicture(scanner).Invoke(scanner, new object[] { path });
             return null;
         }
 
         /// <summary>
-        /// A camera view shown inside the page (a ZXingScannerView of the app's own layout) that is scanning.
+        /// The camera on screen: a scanner page itself, or a camera view shown inside the page (a ZXingScannerView of
+        /// the app's own layout) that is scanning.
         /// </summary>
         static Element Camera(Element element)
         {
@@ -563,11 +565,17 @@ namespace AndroidHost
             {
                 return null;
             }
-            if (element is View && element.GetType().GetMethod("SeePicture", new[] { typeof(string) }) != null)
+            if (SeePicture(element) != null)
             {
-                return element.GetType().GetProperty("IsScanning")?.GetValue(element) as bool? == true ? element : null;
+                return element is Page || element.GetType().GetProperty("IsScanning")?.GetValue(element) as bool? == true ? element : null;
             }
             return ((IElementController)element).LogicalChildren.Select(Camera).FirstOrDefault(c => c != null);
+        }
+
+        // What a camera is shown a picture with.
+        static MethodInfo SeePicture(Element element)
+        {
+            return element.GetType().GetMethod("SeePicture", new[] { typeof(string) });
         }
 
         static string Type(InputView input, string text, Action done)
