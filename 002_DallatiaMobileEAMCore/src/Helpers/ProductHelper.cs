@@ -88,9 +88,9 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
 
                 var searchmodel = new ValidationModel();
                 searchmodel.catalogNumber = catlogNumber;
-                searchmodel.geolocationCountry = placemark.CountryCode;
-                searchmodel.geolocationCity = placemark.Locality;
-                searchmodel.gpsLocation = (Math.Round(location.Latitude, 6)).ToString() + "," + (Math.Round(location.Longitude, 6)).ToString();
+                searchmodel.geolocationCountry = placemark?.CountryCode;
+                searchmodel.geolocationCity = placemark?.Locality;
+                searchmodel.gpsLocation = location != null ? (Math.Round(location.Latitude, 6)).ToString() + "," + (Math.Round(location.Longitude, 6)).ToString() : null;
                 searchmodel.scanImage = "";
                 searchmodel.registeredUser = "Yes";
                 searchmodel.userId = App.CurrentUser != null && App.CurrentUser.EpicId != null ? App.CurrentUser.EpicId : "";
