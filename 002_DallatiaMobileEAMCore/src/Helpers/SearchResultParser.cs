@@ -523,14 +523,16 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
                                             }
                                         }
                                     }
-                                    // The query suffix is added again here, so a primary image set
-                                    // above carries it twice; with no primary image the result is
-                                    // only the suffix.
-                                    dallatiaProduct.productImage = dallatiaProduct.productImage + "?appID=DallatiaAssetManager";
+                                    // The query suffix is added here only to a primary image that
+                                    // does not already carry it.
+                                    if (!string.IsNullOrEmpty(dallatiaProduct.productImage) && !dallatiaProduct.productImage.EndsWith("?appID=DallatiaAssetManager"))
+                                    {
+                                        dallatiaProduct.productImage = dallatiaProduct.productImage + "?appID=DallatiaAssetManager";
+                                    }
 
                                     // Empty side and authentication images fall back to the
-                                    // primary image, so all three are never empty after this
-                                    // point.
+                                    // primary image, so they are empty after this point only
+                                    // when the primary image is.
                                     if (string.IsNullOrEmpty(dallatiaProduct.ProdAuthImage))
                                     {
                                         dallatiaProduct.ProdAuthImage = dallatiaProduct.productImage;
@@ -580,9 +582,8 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
 
                                     if (string.IsNullOrEmpty(dallatiaProduct.ProdAuthImage))
                                     {
-                                        // This fallback adds the suffix a second time to the
-                                        // primary image URL.
-                                        dallatiaProduct.ProdAuthImage = dallatiaProduct.productImage + "?appID=DallatiaAssetManager";
+                                        // The primary image URL already carries the suffix.
+                                        dallatiaProduct.ProdAuthImage = dallatiaProduct.productImage;
                                     }
                                 }
                             }
