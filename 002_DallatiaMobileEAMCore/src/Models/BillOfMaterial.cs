@@ -106,9 +106,11 @@ namespace Dallatia.Mobile.EAM.Core.Models
             ObservableCollection<ProductGroup> allGroups = new ObservableCollection<ProductGroup>();
             var productHelper = new ProductHelper();
             // Cleared first so a failed fetch leaves null rather than stale children; in that case
-            // the GroupBy below throws.
+            // no groups are returned.
             children = null;
             await GetChildren();
+            if (children == null)
+                return allGroups;
             var DistinctItems = children.GroupBy(x => x.catalognum);
             List<ProductModel> childSKU = await productHelper.SearchSKUs(ChildrenCatalog.ToArray());
 
