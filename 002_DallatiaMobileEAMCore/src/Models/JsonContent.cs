@@ -40,7 +40,7 @@ namespace Dallatia.Mobile.EAM.Core.Models
             {
                 // The last argument, leaveOpen, is true, so disposing the writer flushes it but
                 // leaves the transport stream open for HttpClient.
-                using (var sw = new StreamWriter(stream, Encoding.UTF8, 4096, true))
+                using (var sw = new StreamWriter(stream, new UTF8Encoding(false), 4096, true))
                 using (var jtw = new JsonTextWriter(sw))
                 {
                     _serializer.Serialize(jtw, _object);
