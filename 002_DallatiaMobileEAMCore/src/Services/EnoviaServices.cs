@@ -38,7 +38,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
                     // still returns an object.
                     if (responseString != null && responseString != "null")
                     {
-                        EnoviaDocumentList = Newtonsoft.Json.JsonConvert.DeserializeObject<ManufacturDocumentListModel>(responseString);
+                        EnoviaDocumentList = Newtonsoft.Json.JsonConvert.DeserializeObject<ManufacturDocumentListModel>(responseString) ?? EnoviaDocumentList;
                     }
                     EnoviaDocumentList.ResponseCode = "ERRCD00";
                     EnoviaDocumentList.ResponseMessage = "SUCCESS";
@@ -54,9 +54,9 @@ namespace Dallatia.Mobile.EAM.Core.Services
             }
             catch (Exception ex)
             {
-                // Exceptions are reported with the same ERRCD00 code as success; only
-                // ResponseMessage carries the exception text.
-                EnoviaDocumentList.ResponseCode = "ERRCD00";
+                // Exceptions are reported with the ERRCD01 error code; ResponseMessage
+                // carries the exception text.
+                EnoviaDocumentList.ResponseCode = "ERRCD01";
                 EnoviaDocumentList.ResponseMessage = ex.Message;
                 return EnoviaDocumentList;
             }
@@ -81,7 +81,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
                     string responseString = await response.Content.ReadAsStringAsync();
                     if (responseString != null && responseString != "null")
                     {
-                        EnoviaDocument = Newtonsoft.Json.JsonConvert.DeserializeObject<EnoviaDocument>(responseString);
+                        EnoviaDocument = Newtonsoft.Json.JsonConvert.DeserializeObject<EnoviaDocument>(responseString) ?? EnoviaDocument;
                     }
                     EnoviaDocument.ResponseCode = "ERRCD00";
                     EnoviaDocument.ResponseMessage = "SUCCESS";
@@ -97,9 +97,9 @@ namespace Dallatia.Mobile.EAM.Core.Services
             }
             catch (Exception ex)
             {
-                // As in GetEnoviaDocuments, a thrown exception returns ERRCD00 with the exception
+                // As in GetEnoviaDocuments, a thrown exception returns ERRCD01 with the exception
                 // message.
-                EnoviaDocument.ResponseCode = "ERRCD00";
+                EnoviaDocument.ResponseCode = "ERRCD01";
                 EnoviaDocument.ResponseMessage = ex.Message;
                 return EnoviaDocument;
             }
