@@ -806,8 +806,8 @@ namespace Gateway
                 JsonObject body = null;
                 try
                 {
-                    // The search servlet's body is "input=<JSON>", not form-encoded.
-                    body = JsonNode.Parse(raw.StartsWith("input=") ? raw.Substring(6) : raw, NodeOptions) as JsonObject;
+                    // The search servlet's body is a form whose field "input" holds the JSON.
+                    body = JsonNode.Parse(raw.StartsWith("input=") ? QueryHelpers.ParseQuery(raw)["input"].ToString() : raw, NodeOptions) as JsonObject;
                 }
                 catch (Exception)
                 {

@@ -27,8 +27,8 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J6: on Home a typed serial or catalogue number opens the product, text lists the matches, an unknown
-        // serial says so.
+        // J6: on Home a typed serial or catalogue number opens the product, text lists the matches (also text with
+        // "&", which the search form must encode), an unknown serial says so.
         [Fact]
         public void HomeSearchFindsSerialCatalogueAndText()
         {
@@ -48,6 +48,9 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("== Products ==", screen);
                 Assert.Contains("CAT-100 |", screen);
                 Assert.Contains("CAT-200 |", screen);
+
+                run.Do("back");
+                Assert.Contains("Shunt trip release", run.Type("Type a name or serial number", "AC & DC"));
 
                 run.Do("back");
                 screen = run.Type("Type a name or serial number", "ABC9999999999999");

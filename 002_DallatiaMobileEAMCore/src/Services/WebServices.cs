@@ -305,7 +305,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
                 }
                 string json = JsonConvert.SerializeObject(searchModel);
                 // The servlet expects the JSON as a form field named "input", not as a JSON body.
-                var postData = "input=" + json;
+                var postData = "input=" + HttpUtility.UrlEncode(json);
                 System.Console.WriteLine("PDH Request : " + postData);
                 var request = WebRequest.Create(BuildUri("DallatiaSearchServlet", false, false)) as HttpWebRequest;
 
