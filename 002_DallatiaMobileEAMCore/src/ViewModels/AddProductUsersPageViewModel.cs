@@ -138,11 +138,11 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 RaisePropertyChanged("SelectedProductUser");
                 if (selectedProductUser != null)
                 {
-                    // Each tap is routed through the toggle command, and the backing field is then
-                    // cleared so the same row can be tapped again. Because the setter has already
-                    // raised its change, the view keeps the old value until the next assignment.
+                    // Each tap is routed through the toggle command, and the value is then cleared
+                    // and raised again so the same row can be tapped again.
                     SelectUserCommand.Execute(selectedProductUser);
                     selectedProductUser = null;
+                    RaisePropertyChanged("SelectedProductUser");
                 }
             }
         }
@@ -171,7 +171,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
         /// </summary>
         private void FilterProductUsers(object obj)
         {
-            if (ProductUsersCollection != null && ProductUsersCollection.Count > 0)
+            if (ProductUsersUnFilteredCollection != null && ProductUsersUnFilteredCollection.Count > 0)
             {
                 ShowProgress = true;
                 if (string.IsNullOrWhiteSpace(SearchBarText))
@@ -180,9 +180,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 }
                 else
                 {
-                    // This expects a name on every user. Names come only from the lookup in
-                    // GetProductUserInfo.
-                    ProductUsersFilteredCollection = new ObservableCollection<ProductUserModel>(ProductUsersUnFilteredCollection.Where(x => x.UserId.ToLower().Contains(SearchBarText.ToLower()) || x.UserName.ToLower().Contains(SearchBarText.ToLower())));
+                    // Users without a name are matched on id only. Names come only from the lookup
+                    // in GetProductUserInfo.
+                    ProductUsersFilteredCollection = new ObservableCollection<ProductUserModel>(ProductUsersUnFilteredCollection.Where(x => x.UserId.ToLower().Contains(SearchBarText.ToLower()) || (x.UserName != null && x.UserName.ToLower().Contains(SearchBarText.ToLower()))));
                     ProductUsersCollection = ProductUsersFilteredCollection;
                 }
                 ShowProgress = false;
@@ -197,26 +197,30 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 {
                     // The button image is the select-all state itself: each press flips it and
                     // then applies the new state to every row.
+                    if (ProductUsersCollection == null)
+                    {
+                        return;
+                    }
                     SelectAllUsersButtonSource = SelectAllUsersButtonSource.Equals(UnSelectedCheckBoxImage) ? SelectedCheckBoxImage : UnSelectedCheckBoxImage;
                     if (SelectAllUsersButtonSource.Equals(SelectedCheckBoxImage))
                     {
                         ProductUsersCollection.ToList().ForEach(x => { x.IsSelectedToAddInProduct = true; });
                         if (AddUsersToProduct.UserId.Count > 0)
                         {
-                            AddUsersToProduct.UserId.Clear();
+                            AddUsersToProduct.UserId.RemoveAll(id => ProductUsersCollection.Any(x => x.UserId == id));
                         }
-                        // Only the rows currently shown are selected, so after a search,
-                        // select-all grants access to just the matching users.
-                        AddUsersToProduct.UserId = ProductUsersCollection.Select(x => x.UserId).ToList();
+                        // Only the rows currently shown are selected; ids picked earlier that are
+                        // hidden by a search are kept.
+                        AddUsersToProduct.UserId.AddRange(ProductUsersCollection.Select(x => x.UserId));
                     }
                     else
                     {
-                        // Deselecting clears every id, including ones picked earlier that are now
-                        // hidden by the filter.
+                        // Deselecting clears the ids of the rows shown; ids picked earlier that are
+                        // hidden by a search are kept.
                         ProductUsersCollection.ToList().ForEach(x => { x.IsSelectedToAddInProduct = false; });
                         if (AddUsersToProduct.UserId.Count > 0)
                         {
-                            AddUsersToProduct.UserId.Clear();
+                            AddUsersToProduct.UserId.RemoveAll(id => ProductUsersCollection.Any(x => x.UserId == id));
                         }
                     }
                 });
@@ -283,13 +287,14 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     }
                 }
                 // The unfiltered list is the same instance as the loaded list, not a copy. It is
-                // set only here, and on an exception it stays null.
+                // set here, and also on an exception.
                 ProductUsersUnFilteredCollection = ProductUsersCollection;
                 ShowProgress = false;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(" In GetProductUserInfo Method  :  " + ex.Message);
+                ProductUsersUnFilteredCollection = ProductUsersCollection;
                 ShowProgress = false;
             }
         }
