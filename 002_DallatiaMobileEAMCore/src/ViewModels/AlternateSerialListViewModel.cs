@@ -260,9 +260,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 return new Command(() =>
                 {
 
-                    // Filtering starts only while the current list has items; otherwise it just
-                    // restores the unfiltered list if that has items.
-                    if (AlternateSerialCollection != null && AlternateSerialCollection.Count > 0)
+                    // Filtering runs whenever the unfiltered list has items, so a search with no
+                    // hits does not stop the next search text from being applied.
+                    if (AlternateSerialUnFilteredCollection != null && AlternateSerialUnFilteredCollection.Count > 0)
                     {
                         ShowProgress = true;
                         // Blank or whitespace text restores the full list instead of filtering.
