@@ -90,7 +90,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 // Location and placemark are fetched only once and cached on App. If either lookup
                 // fails, the code entry is reset and the action is abandoned, because both values
                 // go into the validation request.
-                if (App.AppLocation == null)
+                if (App.AppLocation == null || App.AppPlaceMark == null)
                 {
                     App.AppLocation = await CommonHelperUtility.GetLocation();
                     if (App.AppLocation == null)
@@ -117,7 +117,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     serialNumber = BOMObject.Product.SerialNumber,
                     catalogNumber = BOMObject.Product.catalogNumber,
                     authCode = AuthCode,
-                    gpsLocation = Math.Round(App.AppLocation.Latitude, 6).ToString() + "," + Math.Round(App.AppLocation.Longitude, 6).ToString(),
+                    gpsLocation = Math.Round(App.AppLocation.Latitude, 6).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(App.AppLocation.Longitude, 6).ToString(CultureInfo.InvariantCulture),
                     geolocationCountry = App.AppPlaceMark.CountryCode,
                     geolocationCity = App.AppPlaceMark.SubAdminArea,
                     userId = App.CurrentUser != null && App.CurrentUser.EpicId != null ? App.CurrentUser.EpicId : "",
