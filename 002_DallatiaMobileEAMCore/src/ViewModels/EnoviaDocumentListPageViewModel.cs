@@ -215,10 +215,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 // A new Command is created each time the property is read.
                 return new Command(() =>
                 {
-                    // The filter runs only while the shown list has items. If an earlier search
-                    // matched nothing, the next run takes the else-if branch and restores the full
-                    // list without applying the current search text.
-                    if (ManufacturDocumentCollection != null && ManufacturDocumentCollection.Count > 0)
+                    // The filter runs whenever the unfiltered list has items, so a search that
+                    // matched nothing does not stop the next search text from being applied.
+                    if (ManufacturDocumentUnFilteredCollection != null && ManufacturDocumentUnFilteredCollection.Count > 0)
                     {
                         ShowProgress = true;
                         if (string.IsNullOrWhiteSpace(SearchBarText))
@@ -254,6 +253,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 {
                     Alert alert = null;
                     EAMDialogService dialogService = new EAMDialogService();
+                    try
+                    {
 
                     alert = new Alert() { Title = AppResource.NoticeText, PrimaryText = AppResource.FileDownloadStartedText, OKText = AppResource.OKText };
                     await dialogService.ShowAlertAsync(alert);
@@ -297,6 +298,14 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     }
                     else
                     {
+                        alert = new Alert() { PopUpHeader = AppResource.ErrorText, Title = AppResource.ErrorText, PrimaryText = AppResource.StandardError, OKText = AppResource.OKText };
+                        await dialogService.ShowAlertAsync(alert);
+                        ShowProgress = false;
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.Message);
                         alert = new Alert() { PopUpHeader = AppResource.ErrorText, Title = AppResource.ErrorText, PrimaryText = AppResource.StandardError, OKText = AppResource.OKText };
                         await dialogService.ShowAlertAsync(alert);
                         ShowProgress = false;
