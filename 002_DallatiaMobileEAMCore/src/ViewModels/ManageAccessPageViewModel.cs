@@ -182,8 +182,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     ManageAccessResponseModel result = await ManagedWebService.UpdateManageAccessProductControl(request);
                     if (result != null)
                     {
-                        // Any code other than "ERRCD00" counts as failure; a null result shows no
-                        // error at all.
+                        // Any code other than "ERRCD00" counts as failure; a null result also
+                        // shows the error.
                         if (!result.ResponseCode.Equals("ERRCD00", StringComparison.OrdinalIgnoreCase))
                         {
                             SuccessError = "Error";
@@ -193,6 +193,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                             SuccessView = true;
                         }
                         
+                    }
+                    else
+                    {
+                        SuccessError = "Error";
+                        SuccessErrorMessage = AppResource.StandardError;
+                        SuccessView = true;
                     }
                     ShowProgress = false;
                 });
