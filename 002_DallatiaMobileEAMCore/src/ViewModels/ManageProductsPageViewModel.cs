@@ -233,7 +233,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
         private void FilterProducts(object obj)
         {
-            if (ManagedProductCollection != null && ManagedProductCollection.Count > 0)
+            if (ManagedProductUnFilteredCollection != null && ManagedProductUnFilteredCollection.Count > 0)
             {
                 ShowProgress = true;
                 // An empty or blank search brings back the full list, whatever sort order it had.
@@ -254,8 +254,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             }
             else
             {
-                // If the shown list is empty or null, it is reset to the full list without
-                // filtering, so the search text is ignored.
+                // If the full list is empty or null, there is nothing to filter.
                 if (ManagedProductUnFilteredCollection != null && ManagedProductUnFilteredCollection.Count > 0)
                 {
                     ManagedProductCollection = ManagedProductUnFilteredCollection;
