@@ -740,6 +740,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
+                    try
+                    {
                     ActivityView = true;
                     PopUpParams param = new PopUpParams();
                     param.Header = AppResource.LeaveGroupText;
@@ -781,6 +783,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         ShowInfoAlertPopUp = true;
                     }
                     ActivityView = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        ActivityView = false;
+                        Console.WriteLine(" LeaveGroupAsync :  " + ex.Message);
+                    }
                 });
             }
             catch (Exception ex)
@@ -795,6 +803,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
+                    try
+                    {
                     ActivityView = true;
                     PopUpParams param = new PopUpParams();
                     param.Header = AppResource.DeleteText;
@@ -825,6 +835,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         }
                     }
                     ActivityView = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        ActivityView = false;
+                        Console.WriteLine(" DeleteGroupAsync :  " + ex.Message);
+                    }
                 });
             }
             catch (Exception ex)
@@ -839,6 +855,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
+                    try
+                    {
                     ActivityView = true;
                     PopUpParams param = new PopUpParams();
                     param.Header = AppResource.MakeAdministratorText;
@@ -874,6 +892,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         }
                     }
                     ActivityView = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        ActivityView = false;
+                        Console.WriteLine("ChangeGroupAdminAsync : " + ex.Message);
+                    }
                 });
             }
             catch (Exception ex)
@@ -895,6 +919,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
                     Device.BeginInvokeOnMainThread(async () =>
                     {
+                        try
+                        {
                         ActivityView = true;
                         string inviteUser = string.Empty;
                         GroupMemberModel groupUser = new GroupMemberModel();
@@ -1011,6 +1037,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         }
 
                         ActivityView = false;
+                        }
+                        catch (Exception ex)
+                        {
+                            ActivityView = false;
+                            Console.WriteLine(" AddMember  :  " + ex.Message);
+                        }
                     });
                 }
                 else
@@ -1032,6 +1064,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
+                    try
+                    {
                     ActivityView = true;
                     GroupMemberModel groupUser = new GroupMemberModel();
                     // Only EpicId is filled in, which is all the removal request needs from the
@@ -1080,6 +1114,12 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         ShowInfoAlertPopUp = true;
                     }
                     ActivityView = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        ActivityView = false;
+                        Console.WriteLine(" RemoveMemberAsync :  " + ex.Message);
+                    }
                 });
             }
             catch (Exception ex)
