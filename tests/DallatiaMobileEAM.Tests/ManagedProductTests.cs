@@ -50,7 +50,8 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J16: Ben, once in Una's group, is added to a product, removed, added again and made its owner.
+        // J16: Ben, once in Una's group, is added to a product, found by a search after one with no hits, removed,
+        // added again and made its owner.
         [Fact]
         public void ProductUsersAreAddedRemovedAndOwnershipTransferred()
         {
@@ -62,6 +63,10 @@ namespace DallatiaMobileEAM.Tests
 
                 Assert.Contains("Ben Two | ben.two@example.com | Read Only", AddBen(run));
                 Assert.Contains(AppRun.Gateway.Managed["ABC1000000000001"].Users, u => u["userId"] == "E1002");
+                Assert.DoesNotContain("Ben Two", run.Type("Search product users", "nobody"));
+                var found = run.Type("Search product users", "ben");
+                Assert.Contains("Ben Two", found);
+                Assert.DoesNotContain("Una One", found);
 
                 run.Tap("Ben Two");
                 run.Tap("Remove product user");

@@ -258,10 +258,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
         private void FilterProductUsers(object obj)
         {
-            // When the shown list is empty, for example after a search with no hits, only the
-            // reset branch below runs. Typing a new non-blank term then does not refilter until
-            // the search text is cleared.
-            if (ProductUsersCollection != null && ProductUsersCollection.Count > 0)
+            // The filter runs whenever the unfiltered list has items, so a search with no hits
+            // does not stop the next search text from being applied.
+            if (ProductUsersUnFilteredCollection != null && ProductUsersUnFilteredCollection.Count > 0)
             {
                 ShowProgress = true;
                 if (string.IsNullOrWhiteSpace(SearchBarText))
@@ -271,10 +270,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 }
                 else
                 {
-                    // The match is a case-insensitive substring on either UserId or UserName. A
-                    // null UserName or UserId throws here, so names must already be filled in by
-                    // GetProductUserInfo or default to empty.
-                    ProductUsersFilteredCollection = new ObservableCollection<ProductUserModel>(ProductUsersUnFilteredCollection.Where(x => x.UserId.ToLower().Contains(SearchBarText.ToLower()) || x.UserName.ToLower().Contains(SearchBarText.ToLower())));
+                    // The match is a case-insensitive substring on either UserId or UserName. Users
+                    // without a name, when GetProductUserInfo found none, are matched on id only.
+                    ProductUsersFilteredCollection = new ObservableCollection<ProductUserModel>(ProductUsersUnFilteredCollection.Where(x => x.UserId.ToLower().Contains(SearchBarText.ToLower()) || (x.UserName != null && x.UserName.ToLower().Contains(SearchBarText.ToLower()))));
                     ProductUsersCollection = ProductUsersFilteredCollection;
                     
                 }
@@ -315,9 +313,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             {
                 NavigationParameters paramList = new NavigationParameters();
                 // The IDs of people already on the product go to AddProductUsersPage so it can
-                // leave them out. The list comes from the current view, so during a search only
-                // the matching users are passed.
-                paramList.Add("existingProductUsers", ProductUsersCollection.Select(x=>x.UserId).ToList());
+                // leave them out. The full unfiltered list is used when present, so a search does
+                // not narrow what is passed.
+                paramList.Add("existingProductUsers", (ProductUsersUnFilteredCollection ?? ProductUsersCollection).Select(x=>x.UserId).ToList());
                 await Navigation.NavigateAsync("AddProductUsersPage",paramList);
             }
             else
@@ -413,8 +411,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 if (response.ContainsKey("Success"))
                 { 
                     // The "as" cast gives null if the entry is another type, and the loop then
-                    // throws into the catch below. In that case the unfiltered list is not
-                    // updated.
+                    // throws into the catch below. In that case the catch still points the
+                    // unfiltered list at the new collection.
                     foreach (MultiUserModel user in (response["Success"] as List<MultiUserModel>))
                     {
                         // IDs are matched ignoring case, so "ab1" in the access list matches "AB1"
@@ -439,6 +437,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             catch (Exception ex)
             {
                 System.Console.WriteLine(" In GetProductUserInfo Method  :  " + ex.Message);
+                ProductUsersUnFilteredCollection = ProductUsersCollection;
                 ShowProgress = false;
             }
 
@@ -598,6 +597,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                             // The item is removed by reference, so this only works while
                             // SelectedItem is the same object that is in the current collection.
                             ProductUsersCollection.Remove(SelectedItem);
+                            ProductUsersUnFilteredCollection?.Remove(SelectedItem);
                             break;
                     }
                 }
