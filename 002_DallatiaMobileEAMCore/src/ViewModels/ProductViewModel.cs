@@ -456,14 +456,14 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 if (plcm != null)
                 {
                     // Coordinates are rounded to six decimals, e.g. 52.3702157 gives "52.370216".
-                    // The text uses the current culture, so the decimal separator may be a comma.
+                    // The text uses the invariant culture, so the decimal separator is always a point.
                     ValidationModel validation = new ValidationModel
                     {
                         serialNumber = SerialNoStr,
                         catalogNumber = Product.catalogNumber,
                         geolocationCountry = plcm.CountryCode,
                         geolocationCity = plcm.SubAdminArea,
-                        gpsLocation = Math.Round(location.Latitude, 6).ToString() + "," + Math.Round(location.Longitude, 6).ToString(),
+                        gpsLocation = Math.Round(location.Latitude, 6).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(location.Longitude, 6).ToString(CultureInfo.InvariantCulture),
                         userId = (App.CurrentUser != null && App.CurrentUser.EpicId != null) ? App.CurrentUser.EpicId : "",
                         language = CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName
 
@@ -740,7 +740,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 App.BoMComponent = Product;
                 // The order key is the ERP order number and line number joined, with null parts as
                 // empty text and a trailing "*". For example, "4500" and "10" give "450010*".
-                App.BoMComponent.ERPOrderNumber = (SerialInfo.Serial_Info[0].ERPOrderNum != null ? SerialInfo.Serial_Info[0].ERPOrderNum : string.Empty) + (SerialInfo.Serial_Info[0].ERPLineNum != null ? SerialInfo.Serial_Info[0].ERPLineNum : string.Empty) + "*";
+                var serialEntry = SerialInfo?.Serial_Info?.FirstOrDefault();
+                App.BoMComponent.ERPOrderNumber = (serialEntry?.ERPOrderNum ?? string.Empty) + (serialEntry?.ERPLineNum ?? string.Empty) + "*";
                 await Navigation.PushAsync(new EnoviaDocumentListPage());
             }
             else
