@@ -56,7 +56,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             SortOrderLocation = "Asc";
             // Every instance subscribes and never unsubscribes, so each live view model reloads on
             // "ProjectUpdated". The list is cleared first, so with no current user it stays empty.
-            MessagingCenter.Subscribe(Xamarin.Forms.Application.Current as App, "ProjectUpdated", async (App sender) => {
+            MessagingCenter.Subscribe<App>(this, "ProjectUpdated", async (App sender) => {
                 ProjectModelCollection.Clear();
                 if(App.CurrentUser != null) {
                     await GetProjects();
