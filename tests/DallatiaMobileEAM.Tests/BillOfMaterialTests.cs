@@ -57,8 +57,8 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J12: a child removed by scanning its code: the gateway clears its parent and the bill of materials no longer
-        // lists it.
+        // J12: a child removed by scanning its code (a closed scanner goes back to the form): the gateway clears its
+        // parent and the bill of materials no longer lists it.
         [Fact]
         public void RemovedComponentLeavesTheBillOfMaterial()
         {
@@ -66,6 +66,8 @@ namespace DallatiaMobileEAM.Tests
             {
                 OpenBillOfMaterial(run);
                 StartAction(run, "Remove component");
+                run.Tap("ScanGreyIcon");
+                Assert.Contains("ScanGreyIcon", run.Tap("WhiteCloseIcon"));
                 run.Tap("ScanGreyIcon");
                 run.Do("scan " + run.QrPicture("ABC2000000000021"));
                 Assert.Contains("The bill of material has been updated.", run.Tap("Confirm"));

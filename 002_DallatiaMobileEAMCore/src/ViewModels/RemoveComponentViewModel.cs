@@ -141,8 +141,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
         #region-----------Methods---------
         public void ProcessScanResult(object sender, ScannerEventArgs e)
         {
-            // Even when the scan is not complete, the flow below continues using the existing
-            // SerialToRemove.
+            // When the scan is not complete, the scanner is removed, the view returns to the form
+            // and the flow stops.
             if (e.ScanComepleted) {
                 ProcessScanResult(e.Result);//If scan is completed, read the serial number
                 var productInfo = BoMObject.Children.Where(x => x.epasSerialNumber == SerialToRemove);
@@ -160,6 +160,10 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     VisibleContentView = "RemoveComponent";
                     return;
                 }
+            } else {
+                VisibleContentView = "RemoveComponent";
+                RemoveScannerCommand.Execute(null);
+                return;
             }
 
             //We have identified the component workflow using App.CurrentOperation. It will be
@@ -186,10 +190,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
             #region check for EAN-13
             if (result.BarcodeFormat == ZXing.BarcodeFormat.EAN_13) {
-                // The 13-digit check runs after zero trimming, so an EAN-13 with a leading zero is
-                // now 12 long and keeps its last digit. Otherwise the last digit, the check digit,
-                // is dropped: "1234567890128" becomes "123456789012".
-                if (subresult.Length == 13)
+                // The 13-digit check uses the untrimmed text, so an EAN-13 with a leading zero also
+                // loses its last digit, the check digit: "1234567890128" becomes "123456789012".
+                if (result.Text.Length == 13 && subresult.Length > 0)
                 {
                     subresult = subresult.Remove(subresult.Length - 1, 1);
                 }
