@@ -133,9 +133,11 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     break;
                 }
             }
-            // Handlers are added on every call and never removed, so repeated downloads add
-            // duplicate subscriptions.
+            // Handlers are removed before being added, so repeated downloads keep a single
+            // subscription.
+            downloader.OnFileDownloaded -= OnFileDownloaded;
             downloader.OnFileDownloaded += OnFileDownloaded;
+            downloader.OnDownloadProgressChanged -= OnDownloadProgressChanged;
             downloader.OnDownloadProgressChanged += OnDownloadProgressChanged;
             downloader.DownloadFile(document.Url, document.DocumentName);
         }
