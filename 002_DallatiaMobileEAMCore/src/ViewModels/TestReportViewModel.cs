@@ -364,11 +364,11 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             try
             {
                 ActivityView = false;
-                // A missing "Product Name" key throws KeyNotFoundException. The catch below then
-                // leaves the rest of the constructor's setup undone.
+                // A missing "Product Name" key gives an empty product name. An exception caught
+                // below leaves the rest of the constructor's setup undone.
                 TestReportNameRequest = new TestReportNameRequestModel
                 {
-                    ProductName = !string.IsNullOrEmpty(request.GeneralSpecifications["Product Name"]) ? request.GeneralSpecifications["Product Name"].NullSafeToUpper() : string.Empty,
+                    ProductName = request.GeneralSpecifications.TryGetValue("Product Name", out string requestProductName) && !string.IsNullOrEmpty(requestProductName) ? requestProductName.NullSafeToUpper() : string.Empty,
                     ProductSerialNum = request.SerialNumber,
                     ProductCatalogNum = request.catalogNumber,
                     UserId = App.CurrentUser.EpicId
@@ -384,7 +384,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             }
             catch (Exception ex)
             {
-                Console.WriteLine(" In GetGroupInvitations method... :  " + ex.Message);
+                Console.WriteLine(" In TestReportViewModel constructor... :  " + ex.Message);
             }
         }
         #endregion
@@ -631,8 +631,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         testResultData = await WebService.GetEPASTestResult(testDataRequest);
                     }
                     // PDF generation needs a code other than "ERRCD01" and at least one result
-                    // row. A null ErrorCode throws here and is reported by the catch below.
-                    if (!testResultData.ErrorCode.Equals("ERRCD01", StringComparison.OrdinalIgnoreCase) && testResultData.TestResults != null && testResultData.TestResults.Count > 0)
+                    // row. A null ErrorCode is reported below as a generic error.
+                    if (testResultData.ErrorCode != null && !testResultData.ErrorCode.Equals("ERRCD01", StringComparison.OrdinalIgnoreCase) && testResultData.TestResults != null && testResultData.TestResults.Count > 0)
                     {
                         await GenerateTestReportPDF(testResultData, selectedItem);
                     }
@@ -995,9 +995,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     graphics.DrawString("OVERALL TEST RESULTS: PASSED", headerFont, PdfBrushes.Black, new PointF(0, 420));
                     MemoryStream ms = new MemoryStream();
                     PdfGrid testResultGrid = new PdfGrid();
-                    // Only an IAPCost of exactly "250" gives the detailed table. Any other value,
-                    // including a localized price string, gives the name-and-"Passed" list.
-                    if (testNameModel.IAPCost.Equals("250"))
+                    // An IAPCost of exactly "250" or the tier-two store product gives the detailed
+                    // table. Anything else gives the name-and-"Passed" list.
+                    if (testNameModel.IAPCost.Equals("250") || testNameModel.AppStoreProductID == "eatonassetmanagerreporttiertwo")
                     {
                         var sortData = testData.TestResults.OrderBy(x => x.TestName);
                         // With DataSource bound, columns are generated from TestDataModel's
