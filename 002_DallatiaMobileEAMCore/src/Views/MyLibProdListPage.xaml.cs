@@ -46,9 +46,9 @@ namespace Dallatia.Mobile.EAM.Core.Views
             };
 
             GetProducts();
-            // The list reloads whenever "ProductUpdated" is sent; the subscription is never
-            // removed in this class.
-            MessagingCenter.Subscribe<App>(Application.Current as App, "ProductUpdated", sender =>
+            // The list reloads whenever "ProductUpdated" is sent. The page itself is the
+            // subscriber, so the subscription ends with the page.
+            MessagingCenter.Subscribe<App>(this, "ProductUpdated", sender =>
             {
                 GetProducts();
             });
@@ -469,6 +469,11 @@ namespace Dallatia.Mobile.EAM.Core.Views
                                 scanPage = null;
                             }
                             vm.ActivityView = false;
+                        }
+                        else if (scanPage != null)
+                        {
+                            scanPage.IsAnalyzing = true;
+                            scanPage.IsScanning = true;
                         }
                     });
                 };
