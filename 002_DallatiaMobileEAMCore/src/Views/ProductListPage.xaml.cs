@@ -203,9 +203,11 @@ namespace Dallatia.Mobile.EAM.Core.Views
             }
             catch (Exception ex)
             {
-                // If the search fails, the error is written to the console and the spinner is not
-                // hidden.
+                // If the search fails, the error is written to the console, the spinner is
+                // hidden and the user is told.
                 System.Console.WriteLine(" SearchButtonClicked : " + ex.Message);
+                ActivityView.IsVisible = false;
+                await DisplayAlert("Error", ex.Message, "Ok");
             }
 
         }
