@@ -42,6 +42,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
                 {
                     await DisplayAlert("Error", elementListResponse["errorMessage"].ToString(), "Ok");
                     await Navigation.PopAsync();
+                    return;
                 }
                 createPageUI();
                 // The popup takes 60% of the main page height. For example, an 800-unit-high page
@@ -168,6 +169,18 @@ namespace Dallatia.Mobile.EAM.Core.Views
                                 DisplayAlert("Alert!", "Please select " + element.Name, "Ok");
                                 return false;
                             }
+                        }
+                    }
+                }
+                else if (element.DisplayType == "multiSelect")
+                {
+                    foreach (var child in ParentStackLayout.Children.Where(x => x.ClassId == element.Id))
+                    {
+                        element.Value = ((child as Grid).Children[0] as Editor).Text;
+                        if (element.Value == null || element.Value.Length == 0)
+                        {
+                            DisplayAlert("Alert!", "Please select " + element.Name, "Ok");
+                            return false;
                         }
                     }
                 }
