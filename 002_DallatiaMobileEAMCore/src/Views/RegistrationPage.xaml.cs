@@ -46,8 +46,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
                         businessPhoneNumber = PhoneEntry.Text
                     };
 
-                    // The overlay stays visible if this call throws, because the catch below does
-                    // not hide it.
+                    // If this call throws, the catch below hides the overlay.
                     var responseDict = await webServices.submitSelfRegistration(users);
                     ActivityView.IsVisible = false;
                     if (responseDict.ContainsKey("response") && responseDict["response"] == "SUCCESS")
@@ -75,6 +74,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
             }
             catch (Exception ex)
             {
+                ActivityView.IsVisible = false;
                 await DisplayAlert("Sorry", "We are facing some issues. Please try again later.", "Ok");
             }
         }
