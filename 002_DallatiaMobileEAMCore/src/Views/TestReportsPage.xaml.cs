@@ -61,10 +61,11 @@ namespace Dallatia.Mobile.EAM.Core.Views
         {
             try
             {
-                // The try/catch around this does not cover the async lambda; exceptions thrown
-                // inside it are raised on the main thread instead of being logged here.
+                // Exceptions thrown inside the async lambda are logged by its own try/catch.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
+				try
+				{
 				ListView listview = (ListView)sender;
 				testReportVM.SelectedTestName = (TestNameModel)listview.SelectedItem;
 
@@ -161,9 +162,15 @@ namespace Dallatia.Mobile.EAM.Core.Views
                     testReportVM.ReportTokenCost = (testReportVM.SelectedTestName.DisplayPrice);
                     testReportVM.ShowTestReportPopUp = true;
 				}
-				// Not reached on the read-only early return or on an exception, so the spinner can
+				// Not reached on the read-only early return, so the spinner can
 				// stay on.
 				testReportVM.ActivityView = false;
+				}
+				catch (Exception exc)
+				{
+					testReportVM.ActivityView = false;
+					Console.WriteLine(" In Open_Item_Menu method... :  " + exc.Message);
+				}
 				});
             }
             catch(Exception exc)
