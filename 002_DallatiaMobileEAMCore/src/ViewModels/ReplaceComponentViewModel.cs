@@ -303,9 +303,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             // The scanned text is normalized in order: strip leading zeros from all-digit codes,
             // drop the EAN-13 check digit, strip the QR URL prefix, and cut to 17 characters.
             var scannedSerialNumber = result.Text;
-            // Leading zeros are stripped first, so a 13-digit EAN with a leading zero becomes 12
-            // characters and keeps its last digit. For example, "0123456789012" becomes
-            // "123456789012".
+            // Leading zeros are stripped first; a 13-digit EAN with a leading zero still loses its
+            // last digit below. For example, "0123456789012" becomes "12345678901".
             if (CommonHelperUtility.IsDigitsOnly(scannedSerialNumber))
                 scannedSerialNumber = scannedSerialNumber.TrimStart(new Char[] { '0' });
       
@@ -314,7 +313,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             
             // A 13-character EAN-13 loses its final check digit. For example, "4012345678901"
             // becomes "401234567890".
-            if ((result.BarcodeFormat == BarcodeFormat.EAN_13) && (scannedSerialNumber.Length == 13))
+            if ((result.BarcodeFormat == BarcodeFormat.EAN_13) && (result.Text.Length == 13) && (scannedSerialNumber.Length > 0))
                 scannedSerialNumber = scannedSerialNumber.Remove(scannedSerialNumber.Length - 1, 1);
             scannedSerialNumber = scannedSerialNumber.Replace("https://qr.vendor.example/?s=", "");
             // Serials are capped at 17 characters; any longer remainder is cut.

@@ -397,13 +397,12 @@ namespace Dallatia.Mobile.EAM.Core.Views
                             {
                                 searchText = searchText.TrimStart('0');
                             }
-                            // An EAN-13 that is still 13 characters long loses its last character
-                            // (the check digit), so "4006381333931" becomes "400638133393". If
-                            // zeros were trimmed first, the length is no longer 13 and nothing is
-                            // removed.
+                            // An EAN-13 loses its last character (the check digit), so
+                            // "4006381333931" becomes "400638133393". The length is checked on the
+                            // scanned text, so an EAN-13 with leading zeros loses it too.
                             if (result.BarcodeFormat == ZXing.BarcodeFormat.EAN_13)
                             {
-                                if (searchText.Length == 13)
+                                if (result.Text.Length == 13 && searchText.Length > 0)
                                 {
                                     searchText = searchText.Remove(searchText.Length - 1, 1);
                                 }

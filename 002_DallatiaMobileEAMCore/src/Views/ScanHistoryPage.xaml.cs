@@ -367,11 +367,10 @@ namespace Dallatia.Mobile.EAM.Core.Views
                                 serialNumber = serialNumber.TrimStart('0');
                             }
                             // For a 13-character EAN-13, the last (check) digit is removed, e.g.
-                            // "4006381333931" becomes "400638133393". After zero trimming a
-                            // shorter code is left as is.
+                            // "4006381333931" becomes "400638133393", also after zero trimming.
                             if (result.BarcodeFormat == ZXing.BarcodeFormat.EAN_13)
                             {
-                                if (serialNumber.Length == 13)
+                                if (result.Text.Length == 13 && serialNumber.Length > 0)
                                 {
                                     serialNumber = serialNumber.Remove(serialNumber.Length - 1, 1);
                                 }
