@@ -84,9 +84,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             }
             GetProductsToAdd();
 
-            // The App instance is the subscriber and the source filter is null, so
-            // "ProductUpdated" from any App sender reloads the list.
-            MessagingCenter.Subscribe<App>((Xamarin.Forms.Application.Current as App), "ProductUpdated", sender =>
+            // The view model is the subscriber, so the subscription ends with it, and the source
+            // filter is null, so "ProductUpdated" from any App sender reloads the list.
+            MessagingCenter.Subscribe<App>(this, "ProductUpdated", sender =>
             {
                 //When ever any event triggered, will fetch latest data from webservice and show it to user.
                 GetProductsToAdd();

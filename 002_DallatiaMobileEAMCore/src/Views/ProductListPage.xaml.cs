@@ -32,9 +32,8 @@ namespace Dallatia.Mobile.EAM.Core.Views
                 vm = new ProductListViewModel(null);
                 vm.PlaceholderTxt = Core.Resources.AppResource.SearchLibraryText;
                 GetProducts();
-                // The subscription is never removed, so each library page built this way keeps
-                // reloading for as long as the app runs.
-                MessagingCenter.Subscribe<App>((Xamarin.Forms.Application.Current as App), "ProductUpdated", (sender) =>
+                // The page itself is the subscriber, so the subscription ends with the page.
+                MessagingCenter.Subscribe<App>(this, "ProductUpdated", (sender) =>
                 {
                     GetProducts();
                 });
