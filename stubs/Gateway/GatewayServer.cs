@@ -89,7 +89,7 @@ namespace Gateway
         {
             var a = v1 + "app/";
 
-            // E01/E02 sign-in: a token only for a known user with the right password.
+            // Sign-in: a token only for a known user with the right password.
             Map(app, "POST", a + "mobileLogin", r =>
             {
                 var form = QueryHelpers.ParseQuery(r.Raw);
@@ -115,7 +115,7 @@ namespace Gateway
                 return new { access_token = access, token_type = "Bearer", expires_in = "3600", refresh_token = refresh, scope = "app" };
             });
 
-            // E03 self-registration: a new user, whose first password goes out in the (kept) welcome mail.
+            // Self-registration: a new user, whose first password goes out in the (kept) welcome mail.
             Map(app, "POST", v1 + "portalSelfRegistration", r =>
             {
                 var email = r["emailAddress"];
@@ -138,7 +138,7 @@ namespace Gateway
                 return new { };
             });
 
-            // E04 forgotten password: a new password, sent in a (kept) mail.
+            // Forgotten password: a new password, sent in a (kept) mail.
             Map(app, "PUT", a + "forgotPassword/{email}", r =>
             {
                 var user = State.FindLogin(r.Route("email") ?? r["emailAddress"]);
@@ -151,7 +151,7 @@ namespace Gateway
                 return new { };
             });
 
-            // E05 change password.
+            // Change password.
             Map(app, "PUT", a + "newupdatePassword", r =>
             {
                 var user = TokenUser(r) ?? State.FindLogin(r["currentEmailAddress"]);
@@ -171,25 +171,25 @@ namespace Gateway
                 return new { };
             });
 
-            // E06 one directory entry, by e-mail or uid=...,ou=People,o=portal.example.
+            // One directory entry, by e-mail or uid=...,ou=People,o=portal.example.
             Map(app, "POST", a + "portalUserLookup", r =>
             {
                 var user = State.FindLogin(Uid(r.B["userIdentifiers"]?[0]?.ToString()));
                 return user == null ? J(new { errorMessage = "USER_NOT_FOUND" }, 404) : PortalUser(user);
             });
 
-            // E07 several directory entries, by EpicId, e-mail or uid.
+            // Several directory entries, by EpicId, e-mail or uid.
             Map(app, "POST", a + "portalUsersLookup", r => Array(r.B["userIdentifiers"])
                 .Select(n => State.FindUser(Uid(n?.ToString()))).Where(u => u != null).Distinct().Select(PortalUser).ToList());
 
-            // E08 the user's EPAS record.
+            // The user's EPAS record.
             Map(app, "POST", a + "CreateEPASUser", r =>
             {
                 State.EpasUsers[r["userId"] ?? ""] = r.B;
                 return new { };
             });
 
-            // E09 profile update of the signed-in user.
+            // Profile update of the signed-in user.
             Map(app, "POST", a + "portalUpdateRequest", r =>
             {
                 var user = TokenUser(r);
@@ -211,7 +211,7 @@ namespace Gateway
                 return Results.Text("SUCCESS", "text/plain");
             });
 
-            // E10 serial / catalogue validation.
+            // Serial / catalogue validation.
             Map(app, "POST", v1 + "validateSerial", r =>
             {
                 string serial = r["serialNumber"], catalog = r["catalogNumber"], code = "ERRCD00", url = "";
@@ -244,7 +244,7 @@ namespace Gateway
                 };
             });
 
-            // E11 product authentication with the code printed on the product.
+            // Product authentication with the code printed on the product.
             Map(app, "POST", v1 + "productValidation", r =>
             {
                 var record = State.Serial(r["serialNumber"]);
@@ -263,7 +263,7 @@ namespace Gateway
                 return new { errorCode = code, errorMessage = message, eventId = Event(r, "productValidation") };
             });
 
-            // E12 serial records; an unknown serial gets no EPAS_RECORDS at all.
+            // Serial records; an unknown serial gets no EPAS_RECORDS at all.
             Map(app, "POST", a + "SerialInfo", r =>
             {
                 var records = Array(r.B["SERIAL_NUMBERS"]).Select(n => n?.ToString()).Where(s => State.Serial(s) != null).Select(s =>
@@ -279,7 +279,7 @@ namespace Gateway
                 return records.Count == 0 ? new { V_ERRORCODE = "ERRCD01", V_RESULT = "Serial number not found." } : (object)new { V_ERRORCODE = "ERRCD00", V_RESULT = "", EPAS_RECORDS = records };
             });
 
-            // E13 bill of materials: the children of a serial.
+            // Bill of materials: the children of a serial.
             Map(app, "POST", a + "getEpasHierarchy", r => new
             {
                 errorCode = "ERRCD00", errorMessage = "",
@@ -287,7 +287,7 @@ namespace Gateway
                     .Select(s => new { epasSerialNumber = s.Key, parentSerialNumber = s.Value.Parent, catalognum = s.Value.Catalog, ilevel = "1" }).ToList()
             });
 
-            // E14 set or clear (null) the parent of each serial named.
+            // Set or clear (null) the parent of each serial named.
             Map(app, "POST", a + "UpdateEPASParents", r =>
             {
                 var relations = Array(r.B["relationship"]).Select(n => (child: n?["epasSerialNumber"]?.ToString(), parent: n?["parentSerialNumber"]?.ToString())).ToList();
@@ -302,13 +302,13 @@ namespace Gateway
                 return new { errorCode = "ERRCD00", errorMessage = "" };
             });
 
-            // E15 what's new.
+            // What's new.
             Map(app, "POST", v1 + "WhatsNewProducts", r => new
             {
                 newIteams = new { newItemsItem = State.WhatsNew.Take(int.TryParse(r["limit"], out var limit) ? limit : 5).ToList() }
             });
 
-            // E16 product search: exact catalogue lists (SKUs/PFIds filters), else text search in
+            // Product search: exact catalogue lists (SKUs/PFIds filters), else text search in
             // the products (or, for the ...PF application, the assemblies).
             Map(app, "POST", v1 + "DallatiaSearchServlet", r =>
             {
@@ -331,7 +331,7 @@ namespace Gateway
                 return new { response = new { searchResults = new { document = hits.Select(c => new { content = Content(c) }).ToList() } } };
             });
 
-            // E17 the user's library.
+            // The user's library.
             Map(app, "POST", a + "queryEpasLibraryData", r =>
             {
                 var who = Caller(r, "userid");
@@ -342,7 +342,7 @@ namespace Gateway
                 return new { products = State.Library.Where(i => GatewayState.Same(i["owner"], who)).OrderByDescending(i => i["dateTime"]).Select(Public).ToList() };
             });
 
-            // E18 add to / delete from the library; success comes back under "errormessage".
+            // Add to / delete from the library; success comes back under "errormessage".
             Map(app, "POST", a + "updateEpasLibraryData", r =>
             {
                 var who = Caller(r, "userid");
@@ -376,7 +376,7 @@ namespace Gateway
                 return new { errormessage = "ERRCD00", LibraryProductItems = ids };
             });
 
-            // E19 the user's projects.
+            // The user's projects.
             Map(app, "POST", a + "queryEpasProjects", r =>
             {
                 var who = Caller(r, "userid");
@@ -387,7 +387,7 @@ namespace Gateway
                 return new { projects = State.Projects.Where(p => GatewayState.Same(p.Owner, who)).Select(ProjectRow).ToList() };
             });
 
-            // E20 create (empty or unknown id), update or DELETE a project.
+            // Create (empty or unknown id), update or DELETE a project.
             Map(app, "POST", a + "updateEpasProject", r =>
             {
                 var who = Caller(r, "userid");
@@ -417,7 +417,7 @@ namespace Gateway
                 return new { errorCode = "ERRCD00", errorMessage = "", projectId = project.Id };
             });
 
-            // E21 add (ADD) or remove (DELETE) products of a project.
+            // Add (ADD) or remove (DELETE) products of a project.
             Map(app, "POST", a + "updateEpasProjectProducts", r =>
             {
                 var who = Caller(r, "userid");
@@ -446,7 +446,7 @@ namespace Gateway
                 return new { errorCode = "ERRCD00", errorMessage = "" };
             });
 
-            // E22 the user's group.
+            // The user's group.
             Map(app, "POST", a + "GetEpasGroupInfo", r =>
             {
                 var group = State.GroupOf(Caller(r, "vCurrentUserID"));
@@ -462,7 +462,7 @@ namespace Gateway
                 };
             });
 
-            // E23-E25 userAction 1 create a group, 2 change its details or administrator, 3 end it.
+            // userAction 1 create a group, 2 change its details or administrator, 3 end it.
             Map(app, "POST", a + "UpdateEPASGroup", r =>
             {
                 var who = Caller(r, "currentuserId", "masterUserId");
@@ -524,7 +524,7 @@ namespace Gateway
                 return new { errorCode = code, errorMessage = message, groupId = group?.Id };
             });
 
-            // E26 userAction 1 invite a member, 3 remove a member (or leave), 4 change a member's role.
+            // userAction 1 invite a member, 3 remove a member (or leave), 4 change a member's role.
             Map(app, "PUT", a + "users", r =>
             {
                 var who = TokenUser(r)?.EpicId;
@@ -584,21 +584,21 @@ namespace Gateway
                 return new { resultCode = code, resultMessage = message };
             });
 
-            // E27 brand-protection report, kept.
+            // Brand-protection report, kept.
             Map(app, "POST", v1 + "EpasInsertBrandProtection", r =>
             {
                 State.Reports.Add(r.B);
                 return new { errorCode = "ERRCD00", errorMessage = "" };
             });
 
-            // E28 e-mail, kept.
+            // E-mail, kept.
             Map(app, "POST", v1 + "EPASEmailService", r =>
             {
                 State.Mails.Add(r.B);
                 return new { errorCode = "200", errorMessage = "" };
             });
 
-            // E29 invitations: all of the group for its administrator, else those to the user.
+            // Invitations: all of the group for its administrator, else those to the user.
             Map(app, "POST", a + "GetEpasGroupInvitation", r =>
             {
                 var who = Caller(r, "currentuserid");
@@ -616,7 +616,7 @@ namespace Gateway
                 };
             });
 
-            // E30 useraction 1 accept (join), 2 reject, 3 delete all of the group's, 4 delete one.
+            // useraction 1 accept (join), 2 reject, 3 delete all of the group's, 4 delete one.
             Map(app, "POST", a + "EPASAcceptRejectGroupInvitation", r =>
             {
                 string user = r["currentuserid"], groupId = r["groupid"], code = "ERRCD00", message = "";
@@ -648,7 +648,7 @@ namespace Gateway
                 return new { errorcode = code, errormessage = message };
             });
 
-            // E31-E33 product registration form, its option lists, and the filled-in form (kept).
+            // Product registration form, its option lists, and the filled-in form (kept).
             Map(app, "GET", v1 + "MCS/assetsform/{id}", r => State.Forms.TryGetValue(r.Route("id"), out var elements) ? new { elements } : J(new { errorMessage = "Form not found." }, 404));
             Map(app, "GET", v1 + "MCS/assetsoptionList/{id}", r => State.OptionLists.TryGetValue(r.Route("id"), out var elements) ? new { elements } : J(new { errorMessage = "Option list not found." }, 404));
             Map(app, "POST", v1 + "MCS/dataform/{id}", r =>
@@ -662,7 +662,7 @@ namespace Gateway
                 return new { };
             });
 
-            // E34 the test reports of a serial, with the user's group credits ("-1" without a group).
+            // The test reports of a serial, with the user's group credits ("-1" without a group).
             Map(app, "POST", a + "TestReportNames", r =>
             {
                 var who = Caller(r, "userid");
@@ -678,10 +678,10 @@ namespace Gateway
                 };
             });
 
-            // E35 the results of a report, bought with group credits ("Token") or in the store ("IAP").
+            // The results of a report, bought with group credits ("Token") or in the store ("IAP").
             Map(app, "POST", a + "GetEPASTestResult", r => TestData(r, r["epasSerialNumber"], r["reportid"], r["tokentype"], r["cost"], true));
 
-            // E36 (action D) the results of a bought report, only the row names of another; E37 (action T) record a store purchase.
+            // (action D) the results of a bought report, only the row names of another; (action T) record a store purchase.
             Map(app, "POST", a + "GetEPASTestReportDataTrans", r =>
             {
                 if (!GatewayState.Same(r["action"], "T"))
@@ -700,7 +700,7 @@ namespace Gateway
                 return new { ErrorCode = "ERRCD00", ErrorMessage = "Transaction Completed" };
             });
 
-            // E38-E42 managed products: the user's list, controls and owner, access list, entitlements.
+            // Managed products: the user's list, controls and owner, access list, entitlements.
             Map(app, "GET", a + "managed-products", r =>
             {
                 var who = TokenUser(r)?.EpicId;
@@ -776,7 +776,7 @@ namespace Gateway
                 };
             });
 
-            // E43 Enovia documents of an order number (a trailing * matches by prefix), E44 one file.
+            // Enovia documents of an order number (a trailing * matches by prefix), and one file.
             Map(app, "GET", "/order-documents/enovia/v1/documents", r =>
             {
                 var order = r.C.Request.Query["order-number"].ToString();

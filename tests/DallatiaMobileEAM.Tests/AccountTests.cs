@@ -6,7 +6,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class AccountTests
     {
-        // J4: forgot password from the login page: an empty e-mail warns, a known one is confirmed and mailed.
+        // Forgot password from the login page: an empty e-mail warns, a known one is confirmed and mailed.
         [Fact]
         public void ForgotPasswordSendsTheRecoveryMail()
         {
@@ -23,7 +23,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J4: change password from the profile page: the new password then signs in, the old one doesn't.
+        // Change password from the profile page: the new password then signs in, the old one doesn't.
         [Fact]
         public void ChangedPasswordReplacesTheOldOne()
         {
@@ -45,7 +45,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J5: self-registration from the login page; the new user signs in with the mailed password, and the
+        // Self-registration from the login page; the new user signs in with the mailed password, and the
         // same e-mail can't register again.
         [Fact]
         public void RegisteredUserSignsInAndCannotRegisterTwice()

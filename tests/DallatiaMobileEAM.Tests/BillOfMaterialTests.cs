@@ -4,7 +4,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class BillOfMaterialTests
     {
-        // J10: the seeded parent shows its two children; a library product with no serial, given one at the serial
+        // The seeded parent shows its two children; a library product with no serial, given one at the serial
         // prompt, is added as a component: held by the gateway's hierarchy and shown when the bill of materials comes back.
         [Fact]
         public void AddedComponentJoinsTheHierarchy()
@@ -32,7 +32,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J11: a child replaced by a library product: the bill of materials shows the new one instead; a remove
+        // A child replaced by a library product: the bill of materials shows the new one instead; a remove
         // started afterwards is a remove again, not another replace.
         [Fact]
         public void ReplacedComponentShowsInTheBillOfMaterial()
@@ -57,7 +57,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J12: a child removed by scanning its code (a closed scanner goes back to the form): the gateway clears its
+        // A child removed by scanning its code (a closed scanner goes back to the form): the gateway clears its
         // parent and the bill of materials no longer lists it.
         [Fact]
         public void RemovedComponentLeavesTheBillOfMaterial()

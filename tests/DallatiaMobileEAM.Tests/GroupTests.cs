@@ -5,7 +5,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class GroupTests
     {
-        // J17: una ends her seeded group, makes a new one and invites ben; ben accepts; una changes his role.
+        // Una ends her seeded group, makes a new one and invites ben; ben accepts; una changes his role.
         [Fact]
         public void GroupIsMadeAndTheInvitedUserJoinsIt()
         {

@@ -5,7 +5,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ManagedProductTests
     {
-        // J14: an authenticated product's registration form from the gateway, filled and sent.
+        // An authenticated product's registration form from the gateway, filled and sent.
         [Fact]
         public void ProductIsRegisteredFromItsPage()
         {
@@ -33,7 +33,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J15: My Library's managed products, one product's purchase access switched off.
+        // My Library's managed products, one product's purchase access switched off.
         [Fact]
         public void AccessSwitchOfManagedProductReachesGateway()
         {
@@ -50,7 +50,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J16: Ben, once in Una's group, is added to a product, found by a search after one with no hits, removed,
+        // Ben, once in Una's group, is added to a product, found by a search after one with no hits, removed,
         // added again and made its owner.
         [Fact]
         public void ProductUsersAreAddedRemovedAndOwnershipTransferred()

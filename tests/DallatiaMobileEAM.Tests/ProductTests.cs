@@ -5,7 +5,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ProductTests
     {
-        // J9: a product sold only in the US, looked up from Germany: the regional notice, then its page with its
+        // A product sold only in the US, looked up from Germany: the regional notice, then its page with its
         // specifications; the star puts it in the gateway's library and in My Library.
         [Fact]
         public void RegionalProductShowsNoticeSpecificationsAndBecomesFavourite()
@@ -31,7 +31,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J20: two scans are listed; one opens its product again; deleting it leaves the other.
+        // Two scans are listed; one opens its product again; deleting it leaves the other.
         [Fact]
         public void ScanHistoryListsOpensAndDeletesScans()
         {
@@ -59,7 +59,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J23: a product's data sheet: opened in the browser, then downloaded from the gateway into My documents.
+        // A product's data sheet: opened in the browser, then downloaded from the gateway into My documents.
         [Fact]
         public void ResourceIsOpenedAndDownloadedIntoMyDocuments()
         {
@@ -86,7 +86,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J27: a "what's new" card opens its page in the in-app web view.
+        // A "what's new" card opens its page in the in-app web view.
         [Fact]
         public void WhatsNewCardOpensItsPage()
         {

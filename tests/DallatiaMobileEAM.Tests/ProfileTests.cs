@@ -5,7 +5,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ProfileTests
     {
-        // J25: the profile page from Home's profile button, personal info edited and saved, then sign out.
+        // The profile page from Home's profile button, personal info edited and saved, then sign out.
         [Fact]
         public void PersonalInfoIsSavedAndSignOutReturnsToLogin()
         {
@@ -30,7 +30,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J24: both switches keep their state when the app starts again on the same data.
+        // Both switches keep their state when the app starts again on the same data.
         [Fact]
         public void SettingsSwitchesKeepTheirStateAcrossARestart()
         {
@@ -51,7 +51,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J26: each help topic shows its text.
+        // Each help topic shows its text.
         [Fact]
         public void EachHelpTopicShowsItsText()
         {

@@ -10,7 +10,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ProjectLibraryTests
     {
-        // J18: a project is created, edited, given library products and a note, then deleted; the list shows what
+        // A project is created, edited, given library products and a note, then deleted; the list shows what
         // the gateway holds after each step.
         [Fact]
         public void ProjectIsCreatedEditedFilledNotedAndDeleted()
@@ -65,7 +65,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J19: My Library lists the products and the documents saved on the phone; a product is removed.
+        // My Library lists the products and the documents saved on the phone; a product is removed.
         [Fact]
         public void LibraryListsProductsAndDocumentsAndRemovesOne()
         {
@@ -103,7 +103,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J28: a product removed while the device is offline is queued, and sent once the device is back online.
+        // A product removed while the device is offline is queued, and sent once the device is back online.
         [Fact]
         public void LibraryChangeMadeOfflineIsSentWhenBackOnline()
         {

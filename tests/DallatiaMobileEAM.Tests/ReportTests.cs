@@ -7,7 +7,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ReportTests
     {
-        // J21: a seeded product's reports with their credits; the sample opens as a PDF; a report bought with the
+        // A seeded product's reports with their credits; the sample opens as a PDF; a report bought with the
         // group's credits opens as a PDF and the gateway takes the credits.
         [Fact]
         public void ReportsAreListedSampleOpensAndGroupCreditsBuyOne()
@@ -30,7 +30,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J21: a user without group credits buys through the app store, which answers unpaid: the purchase fails.
+        // A user without group credits buys through the app store, which answers unpaid: the purchase fails.
         [Fact]
         public void StorePurchaseOfAReportFails()
         {
@@ -45,7 +45,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J22: the order's manufacturing document is listed, downloaded and opened.
+        // The order's manufacturing document is listed, downloaded and opened.
         [Fact]
         public void EnoviaDocumentIsDownloadedAndOpened()
         {

@@ -4,7 +4,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ScanTests
     {
-        // J6: the camera sees a seeded serial's QR code → its product page; an unknown serial → the not-found panel.
+        // The camera sees a seeded serial's QR code → its product page; an unknown serial → the not-found panel.
         [Fact]
         public void ScannedQrCodeOpensItsProduct()
         {
@@ -27,7 +27,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J6: on Home a typed serial or catalogue number opens the product, text lists the matches (also text with
+        // On Home a typed serial or catalogue number opens the product, text lists the matches (also text with
         // "&", which the search form must encode), an unknown serial says so.
         [Fact]
         public void HomeSearchFindsSerialCatalogueAndText()
@@ -59,7 +59,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J7: a product found by its catalogue number asks for a serial: a wrong one, or one of another product, fails
+        // A product found by its catalogue number asks for a serial: a wrong one, or one of another product, fails
         // with the gateway's message; the right one is validated and the product carries it into authentication.
         [Fact]
         public void SerialPromptValidatesTheRightSerial()
@@ -88,7 +88,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J8: a wrong authentication code → the failure panel; the product's code → the success panel.
+        // A wrong authentication code → the failure panel; the product's code → the success panel.
         [Fact]
         public void AuthenticationCodeDecidesThePanel()
         {
@@ -137,7 +137,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J13: a serial the gateway answers with alternates lists them; picking one opens its product.
+        // A serial the gateway answers with alternates lists them; picking one opens its product.
         [Fact]
         public void AlternateSerialsLeadToTheirProducts()
         {

@@ -4,7 +4,7 @@ namespace DallatiaMobileEAM.Tests
 {
     public class SignInTests
     {
-        // J1: a seeded user's name and password open the four tabs.
+        // A seeded user's name and password open the four tabs.
         [Fact]
         public void SeededUserSignsInToTheFourTabs()
         {
@@ -18,7 +18,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J1: an empty field and a wrong password are answered by the app's alerts, and the login page stays.
+        // An empty field and a wrong password are answered by the app's alerts, and the login page stays.
         [Fact]
         public void EmptyFieldOrWrongPasswordIsRefused()
         {
@@ -37,7 +37,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J2: a guest gets the four tabs, and the Projects tab asks to register.
+        // A guest gets the four tabs, and the Projects tab asks to register.
         [Fact]
         public void GuestGetsTheTabsAndIsAskedToRegisterForProjects()
         {
@@ -52,7 +52,7 @@ namespace DallatiaMobileEAM.Tests
             }
         }
 
-        // J3: with "Remember me" ticked (its default), the next start shows the name and password filled in.
+        // With "Remember me" ticked (its default), the next start shows the name and password filled in.
         [Fact]
         public void RememberedCredentialsAreFilledInOnTheNextStart()
         {
