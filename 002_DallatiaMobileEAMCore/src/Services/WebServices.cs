@@ -438,7 +438,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
                     {
                         // Sent only after a successful update, so subscribers reload the library
                         // only when the server accepted the change.
-                        Xamarin.Forms.MessagingCenter.Send((Application.Current as App) as App, "ProductUpdated");
+                        Xamarin.Forms.MessagingCenter.Send(Application.Current as App, "ProductUpdated");
                         var responseRes = await response.Content.ReadAsStringAsync();
                         dict = JsonConvert.DeserializeObject<Dictionary<string, object>>(responseRes);
                     }
@@ -653,7 +653,7 @@ namespace Dallatia.Mobile.EAM.Core.Services
 
                     if (response.IsSuccessStatusCode)
                     {
-                        Xamarin.Forms.MessagingCenter.Send((Application.Current as App) as App, "ProjectUpdated");
+                        Xamarin.Forms.MessagingCenter.Send(Application.Current as App, "ProjectUpdated");
 
                         var responseRes = await response.Content.ReadAsStringAsync();
                         dict = JsonConvert.DeserializeObject<Dictionary<string, object>>(responseRes);
