@@ -85,9 +85,9 @@ namespace Dallatia.Mobile.EAM.Core.Views
             // The page is expected to sit inside a NavigationPage that is itself a child of the
             // root TabbedPage; any other nesting makes this cast throw.
             TabbedPage rootPage = (TabbedPage)this.Parent.Parent;
-            // Tab index 3 must be the scan history navigation stack; reordering the tabs breaks
-            // this lookup.
-            NavigationPage historyPage = (NavigationPage)rootPage.Children[3];
+            // The scan history tab must hold the scan history navigation stack; reordering the
+            // tabs breaks this lookup.
+            NavigationPage historyPage = (NavigationPage)rootPage.Children[Constants.SCAN_HISTORY_TAB_INDEX];
             // The flag is only set when the history tab is showing its root ScanHistoryPage, so a
             // deeper page on that stack just switches tabs without launching the scanner.
             if (historyPage.CurrentPage.GetType().Name == "ScanHistoryPage")

@@ -202,7 +202,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
 
             // Filtering happens only on tab index 2 or in BoM mode; this assumes MainPage is a
             // LandingTabbedPage.
-            if (((LandingTabbedPage)Application.Current.MainPage).selectedTabIndex == 2 || vm.IsBOM)
+            if (((LandingTabbedPage)Application.Current.MainPage).selectedTabIndex == Constants.MY_LIBRARY_TAB_INDEX || vm.IsBOM)
             {
                 //Products Tab selected or Bill of materials                
                 vm.FilterProducts(e.NewTextValue);
@@ -267,7 +267,7 @@ namespace Dallatia.Mobile.EAM.Core.Views
         {
             try
             {
-                if (((LandingTabbedPage)Application.Current.MainPage).selectedTabIndex != 2)
+                if (((LandingTabbedPage)Application.Current.MainPage).selectedTabIndex != Constants.MY_LIBRARY_TAB_INDEX)
                 {
                     vm.ActivityView = true;
                     var productList = new List<ProductModel>();
