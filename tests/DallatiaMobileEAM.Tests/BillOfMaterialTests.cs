@@ -4,8 +4,9 @@ namespace DallatiaMobileEAM.Tests
 {
     public class BillOfMaterialTests
     {
-        // The seeded parent shows its two children; a library product with no serial, given one at the serial
-        // prompt, is added as a component: held by the gateway's hierarchy and shown when the bill of materials comes back.
+        // The seeded parent shows its two children; the library's scanner goes on after a plain number and reads a
+        // serial (its authentication is closed); a library product with no serial, given one at the serial prompt, is
+        // added as a component: held by the gateway's hierarchy and shown when the bill of materials comes back.
         [Fact]
         public void AddedComponentJoinsTheHierarchy()
         {
@@ -16,6 +17,10 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("ABC2000000000022", screen);
 
                 StartAction(run, "Add component");
+                run.Tap("button   Scan");
+                run.Do("scan " + run.QrPicture("12345"));
+                Assert.Contains("Serial number: ABC2000000000023", run.Do("scan " + run.QrPicture("ABC2000000000023")));
+                run.Tap("GreyCloseIcon");
                 run.Tap("row      CAT-200");
                 run.TypeLast("Serial number:", "ABC2000000000023");
                 run.TapLast("Submit");
