@@ -222,7 +222,8 @@ namespace AndroidHost
                         .Type = s => Type(entry, s, () => ((IEntryController)entry).SendCompleted());
                     return;
                 case Editor editor:
-                    Add(depth, "editor", Field(editor.Placeholder, editor.Text) + Disabled(Touchable(editor)), null)
+                    // A disabled editor takes no touch itself; the layout it sits in gets it, as on a device.
+                    Add(depth, "editor", Field(editor.Placeholder, editor.Text) + Disabled(Touchable(editor)), Touchable(editor) ? null : tap)
                         .Type = s => Type(editor, s, () => ((IEditorController)editor).SendCompleted());
                     return;
                 case SearchBar search:
