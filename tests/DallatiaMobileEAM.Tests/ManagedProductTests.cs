@@ -5,7 +5,8 @@ namespace DallatiaMobileEAM.Tests
 {
     public class ManagedProductTests
     {
-        // An authenticated product's registration form from the gateway, filled and sent.
+        // An authenticated product's registration form from the gateway, filled (a choice picked in a multiple-choice
+        // field too) and sent.
         [Fact]
         public void ProductIsRegisteredFromItsPage()
         {
@@ -21,6 +22,9 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("Type Serial Number: ABC1000000000001", screen);
 
                 run.Do("pick " + run.Number("Installed by:") + " Installer");
+                run.Do("tap " + (run.Number("Used for*") + 1));
+                run.Tap("row      Motors");
+                run.Tap("button   OK");
                 run.Do("tap " + (run.Number("I agree") - 1));
                 screen = run.Tap("Submit");
 
@@ -29,6 +33,7 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("\"formId\":\"4975\"", sent);
                 Assert.Contains("\"value\":\"ABC1000000000001\"", sent);
                 Assert.Contains("\"value\":\"Installer\"", sent);
+                Assert.Contains("\"value\":\"motors\"", sent);
                 Assert.Empty(run.Phone.Crashes);
             }
         }
