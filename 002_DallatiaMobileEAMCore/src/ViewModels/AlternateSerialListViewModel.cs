@@ -283,13 +283,6 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
                         ShowProgress = false;
                     }
-                    else
-                    {
-                        if (AlternateSerialUnFilteredCollection != null && AlternateSerialUnFilteredCollection.Count > 0)
-                        {
-                            AlternateSerialCollection = AlternateSerialUnFilteredCollection;
-                        }
-                    }
 
                 });
             }

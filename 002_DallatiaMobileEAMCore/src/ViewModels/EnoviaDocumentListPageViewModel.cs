@@ -235,10 +235,6 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
                         ShowProgress = false;
                     }
-                    else if (ManufacturDocumentUnFilteredCollection != null && ManufacturDocumentUnFilteredCollection.Count > 0)
-                    {
-                        ManufacturDocumentCollection = ManufacturDocumentUnFilteredCollection;
-                    }
                 });
             }
         }

@@ -252,15 +252,6 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 }
                 ShowProgress = false;
             }
-            else
-            {
-                // If the full list is empty or null, there is nothing to filter.
-                if (ManagedProductUnFilteredCollection != null && ManagedProductUnFilteredCollection.Count > 0)
-                {
-                    ManagedProductCollection = ManagedProductUnFilteredCollection;
-                }
-
-            }
         }
 
         private void MyProfileClicked(object sender)

@@ -279,14 +279,6 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
                 ShowProgress = false;
             }
-            else
-            {
-                if (ProductUsersUnFilteredCollection != null && ProductUsersUnFilteredCollection.Count > 0)
-                {
-                    ProductUsersCollection = ProductUsersUnFilteredCollection;
-                   
-                }
-            }
         }
 
         private void ItemClicked(object obj)
