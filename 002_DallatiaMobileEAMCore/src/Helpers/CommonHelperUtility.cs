@@ -19,6 +19,15 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
     public static class CommonHelperUtility
     {
         /// <summary>
+        /// "latitude,longitude", each rounded to six decimals and written with a decimal point
+        /// whatever the device's culture, for example "45.4642,9.19".
+        /// </summary>
+        public static string GpsText(Location location)
+        {
+            return FormattableString.Invariant($"{Math.Round(location.Latitude, 6)},{Math.Round(location.Longitude, 6)}");
+        }
+
+        /// <summary>
         /// The last known location, else a new fix; null when the device gives none or location
         /// is denied.
         /// </summary>

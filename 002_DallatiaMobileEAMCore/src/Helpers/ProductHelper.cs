@@ -43,7 +43,7 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
                     {
                         validatesearchmodel.geolocationCountry = placemark.CountryCode;
                         validatesearchmodel.geolocationCity = placemark.Locality;
-                        validatesearchmodel.gpsLocation = (Math.Round(location.Latitude, 6)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + (Math.Round(location.Longitude, 6)).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        validatesearchmodel.gpsLocation = CommonHelperUtility.GpsText(location);
                         validatesearchmodel.scanImage = "";
                         validatesearchmodel.registeredUser = "Yes";
                     }
@@ -90,7 +90,7 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
                 searchmodel.catalogNumber = catlogNumber;
                 searchmodel.geolocationCountry = placemark?.CountryCode;
                 searchmodel.geolocationCity = placemark?.Locality;
-                searchmodel.gpsLocation = location != null ? (Math.Round(location.Latitude, 6)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + (Math.Round(location.Longitude, 6)).ToString(System.Globalization.CultureInfo.InvariantCulture) : null;
+                searchmodel.gpsLocation = location != null ? CommonHelperUtility.GpsText(location) : null;
                 searchmodel.scanImage = "";
                 searchmodel.registeredUser = "Yes";
                 searchmodel.userId = App.CurrentUser != null && App.CurrentUser.EpicId != null ? App.CurrentUser.EpicId : "";

@@ -117,7 +117,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     serialNumber = BOMObject.Product.SerialNumber,
                     catalogNumber = BOMObject.Product.catalogNumber,
                     authCode = AuthCode,
-                    gpsLocation = Math.Round(App.AppLocation.Latitude, 6).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(App.AppLocation.Longitude, 6).ToString(CultureInfo.InvariantCulture),
+                    gpsLocation = CommonHelperUtility.GpsText(App.AppLocation),
                     geolocationCountry = App.AppPlaceMark.CountryCode,
                     geolocationCity = App.AppPlaceMark.SubAdminArea,
                     userId = App.CurrentUser != null && App.CurrentUser.EpicId != null ? App.CurrentUser.EpicId : "",

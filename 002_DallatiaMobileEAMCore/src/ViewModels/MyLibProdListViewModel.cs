@@ -888,7 +888,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         catalogNumber = Prod.ContainsKey("CatalogNum") ? Prod["CatalogNum"] : string.Empty,
                         geolocationCountry = placemark.CountryCode,
                         geolocationCity = placemark.SubAdminArea,
-                        gpsLocation = Math.Round(Location.Latitude, 6).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(Location.Longitude, 6).ToString(CultureInfo.InvariantCulture),
+                        gpsLocation = CommonHelperUtility.GpsText(Location),
                         userId = (App.CurrentUser != null && App.CurrentUser.EpicId != null) ? App.CurrentUser.EpicId : "",
                         language = CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName
                     };

@@ -328,7 +328,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     authCode = AuthenticationCode,
                     geolocationCountry = App.AppPlaceMark.CountryCode,
                     geolocationCity = App.AppPlaceMark.SubAdminArea,
-                    gpsLocation = Math.Round(App.AppLocation.Latitude, 6).ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Math.Round(App.AppLocation.Longitude, 6).ToString(System.Globalization.CultureInfo.InvariantCulture),
+                    gpsLocation = CommonHelperUtility.GpsText(App.AppLocation),
                     userId = App.CurrentUser != null && App.CurrentUser.EpicId != null ? App.CurrentUser.EpicId : "",
                     language = System.Globalization.CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName
                 };

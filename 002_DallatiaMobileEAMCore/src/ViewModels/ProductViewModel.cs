@@ -463,7 +463,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         catalogNumber = Product.catalogNumber,
                         geolocationCountry = plcm.CountryCode,
                         geolocationCity = plcm.SubAdminArea,
-                        gpsLocation = Math.Round(location.Latitude, 6).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(location.Longitude, 6).ToString(CultureInfo.InvariantCulture),
+                        gpsLocation = CommonHelperUtility.GpsText(location),
                         userId = (App.CurrentUser != null && App.CurrentUser.EpicId != null) ? App.CurrentUser.EpicId : "",
                         language = CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName
 
