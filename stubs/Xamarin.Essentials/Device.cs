@@ -71,6 +71,10 @@ namespace Xamarin.Essentials
         public class LocationWhenInUse : BasePermission
         {
         }
+
+        public class StorageWrite : BasePermission
+        {
+        }
     }
 
     // The Android head hands over its activity, saved state and permission results (typed by the Android

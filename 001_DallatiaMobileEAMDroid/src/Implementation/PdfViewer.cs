@@ -37,7 +37,8 @@ namespace Dallatia.Mobile.EAM.Droid.Implementation
             // Verify we have permissions first....
             if (ContextCompat.CheckSelfPermission(Android.App.Application.Context, Manifest.Permission.WriteExternalStorage) != Permission.Granted)
             {
-                ActivityCompat.RequestPermissions(CrossCurrentActivity.Current.Activity, new string[] { Manifest.Permission.WriteExternalStorage }, 1);
+                // Waits for the user's answer (MainActivity hands the result on to Essentials) before writing.
+                await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
             }
 
             // Write the PDF to the device if we have permission
@@ -131,7 +132,8 @@ namespace Dallatia.Mobile.EAM.Droid.Implementation
         {
             if (ContextCompat.CheckSelfPermission(Android.App.Application.Context, Manifest.Permission.WriteExternalStorage) != Permission.Granted)
             {
-                ActivityCompat.RequestPermissions(CrossCurrentActivity.Current.Activity, new string[] { Manifest.Permission.WriteExternalStorage }, 1);
+                // Waits for the user's answer (MainActivity hands the result on to Essentials) before writing.
+                await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
             }
 
             // Write the PDF to the device if we have permission
