@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace DallatiaMobileEAM.Tests
@@ -20,6 +21,11 @@ namespace DallatiaMobileEAM.Tests
                 Assert.Contains("Energy metering module for the US market.", screen);
                 run.Tap("Specification");
                 Assert.Contains("Product Name | Metering module", run.Tap("General Specifications"));
+                run.Do("back");
+                // Each group of several rows is shown under its own label.
+                screen = run.Tap("Product specification");
+                Assert.Contains("Measured values | Voltage", screen);
+                Assert.Contains("Communication | Modbus RTU", screen);
                 run.Do("back");
 
                 Assert.Contains("The product has been added to your library.", run.Tap("NotFavouriteIcon"));
@@ -82,6 +88,27 @@ namespace DallatiaMobileEAM.Tests
                 run.Do("tab 3");
                 Assert.Contains("row      CAT-100 data sheet", run.Tap("My documents"));
                 Assert.True(File.Exists(Path.Combine(run.DataFolder, "sdcard", "Dallatia", "CAT-100 data sheet.pdf")));
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // Home's recent list keeps the five products viewed last; viewing one of them again moves it first.
+        [Fact]
+        public void RecentProductsKeepTheFiveViewedLast()
+        {
+            using (var run = new AppRun(device: AppRun.InSpringfield))
+            {
+                run.SignIn();
+                foreach (var product in new[] { "CAT-100", "CAT-200", "CAT-300", "CAT-400", "ABC2000000000002", "CAT-300" })
+                {
+                    run.Type("Type a name or serial number", product);
+                    run.Do("back");
+                }
+
+                var recent = run.Screen.Substring(run.Screen.IndexOf("Recent"));
+                var order = new[] { "CAT-300 (tap)", "PF-500 (tap)", "CAT-400 (tap)", "CAT-200 (tap)", "CAT-100 (tap)" }.Select(text => recent.IndexOf(text)).ToArray();
+                Assert.DoesNotContain(-1, order);
+                Assert.Equal(order.OrderBy(i => i), order);
                 Assert.Empty(run.Phone.Crashes);
             }
         }

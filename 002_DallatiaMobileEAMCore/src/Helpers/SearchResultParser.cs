@@ -413,9 +413,8 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
                                             }
                                         }
 
-                                        // Every multi-row group is stored under the one fixed key
-                                        // "Interrupt Rating Range", so a second such group throws
-                                        // on Add and goes to the catch below.
+                                        // A multi-row group is stored under its own label, with one
+                                        // row a line.
                                         if (atrGrp.ContainsKey("ATR_MULTI_ROW"))
                                         {
                                             var myObject = JsonConvert.DeserializeObject<Dictionary<string, object>[]>(atrGrp["ATR_MULTI_ROW"].ToString());
@@ -432,7 +431,7 @@ namespace Dallatia.Mobile.EAM.Core.Helpers
                                             // throw.
                                             data = data.Remove(data.Length - 1, 1);
 
-                                            dallatiaProduct.ProductSpecification.Add("Interrupt Rating Range", data);
+                                            dallatiaProduct.ProductSpecification.Add(atrGrp["Label"].ToString(), data);
                                         }
                                         else
                                         {

@@ -438,9 +438,9 @@ namespace Dallatia.Mobile.EAM.Core.Services
         /// <param name="product">Product.</param>
         public async Task SaveRecentProduct(ProductModel product)
         {
-            // Caps the current user's list at five. Once it is full the oldest entry, the first
-            // one returned, is removed before the new one is added.
-            if (GetRecentProducts().Count >= 5)
+            // Caps the current user's list at five. Once it is full without this product the oldest
+            // entry, the first one returned, is removed before the new one is added.
+            if (GetRecentProducts().Count(recent => recent.catalogNumber != product.catalogNumber) >= 5)
             {
                 await DeleteRecentProduct(null);
             }
