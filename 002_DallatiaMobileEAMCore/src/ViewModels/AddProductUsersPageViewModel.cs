@@ -150,9 +150,6 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
         public AddProductUsersPageViewModel(INavigationService navigationService)
         {
             ShowProgress = true;
-            // Loading starts here, before navigation parameters arrive, so ExistingUsers may still
-            // be null when the loop runs and then every group member is listed.
-            Initialization = InitializeAsync();
             SortAscDsc = 1;
             Navigation = navigationService;
             SelectedCheckBoxImage = "RememberMeSelected";
@@ -311,6 +308,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                 // value of any other type becomes null.
                 ExistingUsers = parameters["existingProductUsers"] as List<string>;
             }
+            // Loading starts once the parameters have arrived, so the current users are left out.
+            Initialization = InitializeAsync();
         }
 
         public ICommand SelectUserCommand
