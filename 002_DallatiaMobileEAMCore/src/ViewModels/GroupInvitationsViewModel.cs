@@ -451,7 +451,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         // The first argument is the action code sent with the invite. Each handler
                         // here sends its own code: 1 accept, 2 reject, 3 delete all, 4 delete one.
                         Dictionary<string, object> response = await WebService.AcceptRejectGroupInvite("2", model);
-                        if (string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
+                        if (response.ContainsKey("errorcode") && string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
                         {
                             ShowAcceptRejectPopup = false;
                             GroupInviteCollection.RemoveAt(0);
@@ -495,7 +495,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                             // class. On success the whole list is fetched again, which also
                             // re-evaluates NoInvitations and IsAdmin.
                             Dictionary<string, object> response = await WebService.AcceptRejectGroupInvite("4", GroupInvite);
-                            if (string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
+                            if (response.ContainsKey("errorcode") && string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
                             {
                                 ShowAcceptRejectPopup = false;
                                 await GetGroupInvitations();
@@ -540,7 +540,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                             GroupInvitationModel model = GroupInviteList.GroupInvitations.FirstOrDefault();
                             model.UserId = GroupInviteList.MasterUserId;
                             Dictionary<string, object> response = await WebService.AcceptRejectGroupInvite("3", model);
-                            if (string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
+                            if (response.ContainsKey("errorcode") && string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
                             {
                                 // On success the list is emptied locally and no refetch is made.
                                 GroupInviteCollection.Clear();
@@ -602,7 +602,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                     ActivityView = true;
                     GroupInvitationModel model = GroupInviteList.GroupInvitations.FirstOrDefault();
                     Dictionary<string, object> response = await WebService.AcceptRejectGroupInvite("1", model);
-                    if (string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
+                    if (response.ContainsKey("errorcode") && string.Equals("ERRCD00", response["errorcode"].ToString(), StringComparison.OrdinalIgnoreCase))
                     {
                         ShowAcceptRejectPopup = false;
                         GroupInviteCollection.RemoveAt(0);
