@@ -522,11 +522,10 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
         /// <summary>
         /// Fetches serial info at most once per view model, then applies the user's entitlements
-        /// and sets the BoM and document flags. Declared async void, so callers cannot wait for it:
-        /// the values are filled in later. Needs a serial of at least three characters, or
-        /// Substring throws.
+        /// and sets the BoM and document flags. Callers that read the values next await it. Needs
+        /// a serial of at least three characters, or Substring throws.
         /// </summary>
-        public async void GetSerialInfo()
+        public async Task GetSerialInfo()
         {
             ShowProgress = true;
             if (SerialInfo == null)
@@ -614,8 +613,8 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
 
                 bool validationSuccess = false;
 
-                // Without a serial, the dialog collects one. GetSerialInfo is not awaited, so
-                // SerialInfo may still be null when the result actions below use it.
+                // Without a serial, the dialog collects one. GetSerialInfo is awaited, so the
+                // result actions below can use SerialInfo.
                 if (string.IsNullOrEmpty(Product.SerialNumber))
                 {
                     //Show serial popup
@@ -627,7 +626,7 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
                         Product.SerialNumber = result.SelectedProduct.SerialNumber;
                         if (!string.IsNullOrEmpty(Product.SerialNumber))
                         {
-                            GetSerialInfo();
+                            await GetSerialInfo();
                         }
                     }
                 }
@@ -757,10 +756,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             NavigateToEnovia = true;
             if (Product != null && Product.localAuthStatus)
             {
-                // GetSerialInfo is not awaited, so the navigation below may run before SerialInfo
-                // is filled in.
+                // GetSerialInfo is awaited, so the navigation below reads the filled-in SerialInfo.
                 if (SerialInfo == null)
-                    GetSerialInfo();
+                    await GetSerialInfo();
                 NavigateToEnoviaPage();
              }
             else
