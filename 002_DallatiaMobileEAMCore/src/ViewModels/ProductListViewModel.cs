@@ -368,8 +368,9 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             }
             else
             {
-                // This adds to the local response dictionary only and is not shown to the user.
-                ResponseDict.Add("errorMessage", AppResource.ProdAddLibErrorText);
+                // This sets the local response dictionary only (replacing any "errorMessage" the
+                // service sent) and is not shown to the user.
+                ResponseDict["errorMessage"] = AppResource.ProdAddLibErrorText;
             }
             CloseActionSheetCommand.Execute(null);
         }
