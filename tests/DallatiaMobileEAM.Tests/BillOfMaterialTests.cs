@@ -44,11 +44,7 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun(device: AppRun.InMilan))
             {
-                OpenBillOfMaterial(run);
-                StartAction(run, "Replace component");
-                run.Tap("ABC2000000000021");
-                PickFromLibrary(run);
-                run.Tap("Continue");
+                OpenReplacement(run);
                 Assert.Contains("The bill of material has been updated.", run.Tap("Confirm"));
                 var screen = run.Tap("button   OK");
 
@@ -58,6 +54,25 @@ namespace DallatiaMobileEAM.Tests
                 run.Tap("⋮");
                 run.Tap("Remove component");
                 Assert.Contains("Are you sure you want to remove this component?", run.Tap("ABC2000000000022"));
+                Assert.Empty(run.Phone.Crashes);
+            }
+        }
+
+        // On the replace form, a scanned serial that no product matches is not validated as the product scanned before it.
+        [Fact]
+        public void ReplacementScannedWithAnUnknownSerialIsNotValidated()
+        {
+            using (var run = new AppRun(device: AppRun.InMilan))
+            {
+                OpenReplacement(run);
+                run.Tap("Edit");
+                run.TapLast("ScanGreyIcon");
+                run.Do("scan " + run.QrPicture("ABC1000000000001"));
+                run.TapLast("ScanGreyIcon");
+                run.Do("scan " + run.QrPicture("ABC9999999999999"));
+                run.Do("answer Ok");
+
+                Assert.DoesNotContain("Enter the security code", run.Tap("Confirm"));
                 Assert.Empty(run.Phone.Crashes);
             }
         }
@@ -101,6 +116,16 @@ namespace DallatiaMobileEAM.Tests
             run.Tap(action);
             run.Type("Security code", "AUTH-2002");
             run.Tap("button   OK");
+        }
+
+        // The replace form, with the child ABC2000000000021 to be replaced by the library's CAT-100 unit.
+        static void OpenReplacement(AppRun run)
+        {
+            OpenBillOfMaterial(run);
+            StartAction(run, "Replace component");
+            run.Tap("ABC2000000000021");
+            PickFromLibrary(run);
+            run.Tap("Continue");
         }
 
         // The library's CAT-100 unit, authenticated with its code.

@@ -325,9 +325,10 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             else if (itemBeingScanned == "SerialToAdd")
             { 
                 SerialToAdd = scannedSerialNumber;
+                ProductToAdd = null;
                 ProductHelper objProductHelper = new ProductHelper();
                 // Only for the new part: the serial is looked up and the first match becomes
-                // ProductToAdd. With no match, ProductToAdd keeps any earlier value.
+                // ProductToAdd. With no match, ProductToAdd stays empty and validation stops.
                 var products = await objProductHelper.SearchProduct(SerialToAdd);
                 if (products != null)
                 {
