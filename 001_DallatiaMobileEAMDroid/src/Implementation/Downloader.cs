@@ -54,11 +54,11 @@ namespace Dallatia.Mobile.EAM.Droid.Implementation
                     }
                 }
                 OnDownloadProgressChanged?.Invoke(this, new DownloadProgressChangedEventArgs(folder, 100));
-                OnFileDownloaded?.Invoke(this, new DownloadEventArgs(true));
+                OnFileDownloaded?.Invoke(this, new DownloadEventArgs(true, folder));
             }
             catch (Exception)
             {
-                OnFileDownloaded?.Invoke(this, new DownloadEventArgs(false));
+                OnFileDownloaded?.Invoke(this, new DownloadEventArgs(false, folder));
             }
         }
     }

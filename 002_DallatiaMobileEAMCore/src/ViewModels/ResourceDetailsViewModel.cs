@@ -145,11 +145,11 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
         {
             if (e.FileSaved)
             {
+                // The finished file is found by its name, so each download records its own document.
+                DocumentModel document = UnfilteredDocumentList.FirstOrDefault(doc => doc.DocumentName == e.FileName);
                 Device.BeginInvokeOnMainThread(async () =>
                {
-                   // SelectedDocument is a shared field, so a later download can change which
-                   // document is saved here.
-                   await App.Database.SaveDocument(SelectedDocument);
+                   await App.Database.SaveDocument(document);
                });
             }            
         }
