@@ -201,9 +201,10 @@ namespace Dallatia.Mobile.EAM.Core.ViewModels
             }
             catch (Exception ex)
             {
-                // On failure NoDocsFound is left unchanged and the collections keep their previous
-                // values, which are null on first load.
+                // On failure the "no documents" state is shown and the collections keep their
+                // previous values, which are null on first load.
                 ShowProgress = false;
+                NoDocsFound = true;
                 Console.WriteLine(ex.Message);
             }
         }
