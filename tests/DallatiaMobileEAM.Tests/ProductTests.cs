@@ -98,14 +98,14 @@ namespace DallatiaMobileEAM.Tests
         {
             using (var run = new AppRun(device: AppRun.InSpringfield))
             {
-                run.SignIn();
+                var screen = run.SignIn();
                 foreach (var product in new[] { "CAT-100", "CAT-200", "CAT-300", "CAT-400", "ABC2000000000002", "CAT-300" })
                 {
                     run.Type("Type a name or serial number", product);
-                    run.Do("back");
+                    screen = run.Do("back");
                 }
 
-                var recent = run.Screen.Substring(run.Screen.IndexOf("Recent"));
+                var recent = screen.Substring(screen.IndexOf("Recent"));
                 var order = new[] { "CAT-300 (tap)", "PF-500 (tap)", "CAT-400 (tap)", "CAT-200 (tap)", "CAT-100 (tap)" }.Select(text => recent.IndexOf(text)).ToArray();
                 Assert.DoesNotContain(-1, order);
                 Assert.Equal(order.OrderBy(i => i), order);
